@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component for a wheel object.
+/// </summary>
+public class CarWheel : MonoBehaviour
+{
+}

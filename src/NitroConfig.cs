@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Nitro upgrade strength.
+/// </summary>
+[Serializable]
+public class NitroConfig : BaseConfig
+{
+	public int power;
+}

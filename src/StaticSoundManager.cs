@@ -1,0 +1,135 @@
+using UnityEngine;
+
+/// <summary>
+/// Music player that survives scene loads. A later copy either replaces the old one or hands over
+/// its playlist and is destroyed.
+/// </summary>
+[RequireComponent(typeof(AudioSource))]
+public class StaticSoundManager : MonoBehaviour
+{
+	private static StaticSoundManager instance;
+
+	public bool playOnAwake = true;
+
+	public bool overrideLoop;
+
+	public bool destroyInstance;
+
+	[Space]
+	public AudioClip[] musicLoop = new AudioClip[0];
+
+	public bool stopSound;
+
+	private int currentSoundIndex;
+
+	public static StaticSoundManager Instance => instance;
+
+	[HideInInspector]
+	public AudioSource Audio { get; set; }
+
+	private void Awake()
+	{
+		Audio = GetComponent<AudioSource>();
+		// With `destroyInstance` set, the newcomer removes the old player and takes over.
+		if (instance != null && destroyInstance)
+		{
+			Object.Destroy(instance.gameObject);
+			instance = null;
+		}
+		if (instance != null && instance != this)
+		{
+			// The old player takes this copy's playlist and restarts at the first track.
+			if (overrideLoop)
+			{
+				Instance.musicLoop = musicLoop;
+				Instance.playOnAwake = playOnAwake;
+				Instance.Reset();
+			}
+			Object.Destroy(base.gameObject);
+			return;
+		}
+		instance = this;
+		Object.DontDestroyOnLoad(base.gameObject);
+		// Acts only when a clip is preassigned on the AudioSource. `stopSound` takes priority over
+		// playing.
+		if ((bool)Instance && (bool)Audio && (bool)Audio.clip)
+		{
+			Instance.Audio.volume = Audio.volume;
+			if (stopSound)
+			{
+				Stop();
+			}
+			else
+			{
+				Play();
+			}
+		}
+	}
+
+	private void Start()
+	{
+		AudioSource audio = Audio;
+		// Sets `loop` and all three bypass flags to true in one chain.
+		bool loop = (Audio.bypassReverbZones = (Audio.bypassListenerEffects = (Audio.bypassEffects = true)));
+		audio.loop = loop;
+		if (!(Audio.clip == null) || musicLoop.Length != 0)
+		{
+			if (playOnAwake && !stopSound)
+			{
+				PlayCurrent();
+			}
+		}
+	}
+
+	public void Reset()
+	{
+		currentSoundIndex = 0;
+		if (playOnAwake)
+		{
+			PlayCurrent();
+		}
+	}
+
+	private void Update()
+	{
+		// Anything that leaves the source not playing, including `Stop` and `Pause`, advances the
+		// track on the next frame.
+		if (!Audio.isPlaying && Audio.clip != null)
+		{
+			PlayNext();
+		}
+	}
+
+	public void PlayCurrent()
+	{
+		// Skips -1 and any index beyond a playlist that was swapped in.
+		if (currentSoundIndex != -1 && currentSoundIndex < musicLoop.Length)
+		{
+			Audio.clip = musicLoop[currentSoundIndex];
+			Audio.Play();
+		}
+	}
+
+	public void PlayNext()
+	{
+		// With 3 clips, index 2 wraps to 0. An empty playlist gives -1, which `PlayCurrent`
+		// ignores.
+		currentSoundIndex = ((musicLoop.Length > 0) ? ((currentSoundIndex + 1) % musicLoop.Length) : (-1));
+		PlayCurrent();
+	}
+
+	public void Stop()
+	{
+		Audio.Stop();
+	}
+
+	public void Pause()
+	{
+		Audio.Pause();
+	}
+
+	public void Play()
+	{
+		Audio.Play();
+	}
+}
