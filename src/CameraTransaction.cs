@@ -51,6 +51,7 @@ public class CameraTransaction : MonoBehaviour
 
 	void StartTransaction (Camera camera, Transform to, float fov)
 	{
+		StartCoroutine (TransactionCoroutine (camera, to, fov));
 	}
 
 	IEnumerator TransactionCoroutine (Camera camera, Transform to, float fov)

@@ -1,4 +1,3 @@
-using Photon;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
@@ -42,6 +41,10 @@ public class CarSpawn : MonoBehaviour
 			position = transform.position;
 			rotation = transform.rotation;
 		}
+
+		CarState car = CarSettings.Instance.FindCarById (GameState.DefaultCar) ?? CarSettings.Instance.cars [0];
+		GameObject model = car.InstantiateGameModel (position, rotation);
+		FindObjectOfType<GameController> ().CurrentCar = new CarManager.Car (model);
 	}
 
 	Transform GetRandomPosition ()

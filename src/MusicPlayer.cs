@@ -51,9 +51,8 @@ public class MusicPlayer : InteractiveObject
 	{
 		if (source.clip) {
 			source.Play ();
-			// The delay for resuming a paused clip subtracts clipStartedTime, an absolute time
-			// since startup, as well as the played time.
-			StartCoroutine (PlayNext (source.clip.length - (clipStartedTime + playingTime)));
+			// A resumed clip plays on for the rest of its length.
+			StartCoroutine (PlayNext (source.clip.length - playingTime));
 		} else {
 			// With no clip yet, the next track starts immediately.
 			StartCoroutine (PlayNext (0f));

@@ -1,4 +1,3 @@
-using Steersuite;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;

@@ -1,0 +1,9 @@
+/// <summary>
+/// The store the build is published in.
+/// </summary>
+public enum AdsMarket
+{
+	GooglePlay,
+	Amazon,
+	AppStore
+}

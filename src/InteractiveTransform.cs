@@ -1,0 +1,4 @@
+/// <summary>
+/// InteractiveCarPart under the name CarWiper uses.
+/// </summary>
+public class InteractiveTransform : InteractiveCarPart {}

@@ -1,0 +1,97 @@
+// Stand-in for Unity Ads (not rebuilt): ready once initialized; each ad plays to its end at once.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback;
+    }
+
+    public class MetaData
+    {
+        readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        public string category;
+
+        public MetaData(string category)
+        {
+            this.category = category;
+        }
+
+        public void Set(string key, object value)
+        {
+            values[key] = value;
+        }
+
+        public object Get(string key)
+        {
+            return values.TryGetValue(key, out object value) ? value : null;
+        }
+
+        public override string ToString()
+        {
+            var pairs = new List<string>();
+            foreach (var pair in values)
+            {
+                pairs.Add(pair.Key + "=" + pair.Value);
+            }
+            return category + " {" + string.Join(", ", pairs) + "}";
+        }
+    }
+
+    public static class Advertisement
+    {
+        static readonly Dictionary<string, MetaData> metaData = new Dictionary<string, MetaData>();
+
+        public static bool isInitialized { get; private set; }
+
+        public static void Initialize(string gameId, bool testMode)
+        {
+            isInitialized = true;
+            Debug.Log("Unity Ads: initialize " + gameId + (testMode ? " (test mode)" : ""));
+        }
+
+        public static bool IsReady()
+        {
+            return isInitialized;
+        }
+
+        public static bool IsReady(string placementId)
+        {
+            return isInitialized;
+        }
+
+        public static void Show()
+        {
+            Show("video", null);
+        }
+
+        public static void Show(string placementId, ShowOptions options)
+        {
+            Debug.Log("Unity Ads: showing " + placementId);
+            options?.resultCallback?.Invoke(ShowResult.Finished);
+        }
+
+        public static void SetMetaData(MetaData data)
+        {
+            metaData[data.category] = data;
+            Debug.Log("Unity Ads: metadata " + data);
+        }
+
+        // Stand-in only: the last metadata set for a category (null when none).
+        public static MetaData GetMetaData(string category)
+        {
+            return metaData.TryGetValue(category, out MetaData data) ? data : null;
+        }
+
+        // Stand-in only, for tests: forget the set-up, as a new process would.
+        public static void StandInReset()
+        {
+            isInitialized = false;
+            metaData.Clear();
+        }
+    }
+}
