@@ -57,6 +57,10 @@ namespace Host
             wipers.rotateOnInteract = true;
             wipers.targetLocalRotation = new Vector3(0f, 0f, 90f);
             wipers.time = 0.5f;
+            var wiperSound = wipers.gameObject.AddComponent<AudioSource>();
+            wiperSound.clip = Clip("wiper", 0.5f);
+            wiperSound.playOnAwake = false;
+            wipers.onInteract.AddListener(wiperSound.Play);
             Depended("thumb_wipers", wipers, driverDoor, t);
 
             var horn = Add<Horn>("horn", t);

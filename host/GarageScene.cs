@@ -52,8 +52,12 @@ namespace Host
             for (int i = 0; i <= CarSettings.Instance.cars.Count; i++)
             {
                 var toggle = Toggle("car_" + i, ui.carToggleGroup.transform, null, ui.carToggleGroup);
+                // The background (dimmed for a locked car), the icon, and the player's-car checkmark.
+                toggle.targetGraphic = Add<Image>("car_image_" + i, toggle.transform);
                 toggle.graphic = Add<Image>("car_icon_" + i, toggle.transform);
-                toggle.gameObject.AddComponent<CarToggleHolder>().defaultCarCheckmark = Group("check_" + i, toggle.transform);
+                var check = Group("check_" + i, toggle.transform);
+                check.gameObject.AddComponent<Image>();
+                toggle.gameObject.AddComponent<CarToggleHolder>().defaultCarCheckmark = check;
             }
             ui.selectCarButton = Group("select_group", canvas);
             Button("select", ui.selectCarButton.transform, menu.MarkCarAsDefault);

@@ -13,7 +13,8 @@ namespace Host
     {
         public static readonly Vector3 GasStation = new Vector3(40f, 0f, 0f);
         public static readonly Vector3 Water = new Vector3(-40f, 0f, 0f);
-        public static readonly Vector3 Pickup = new Vector3(0f, 0f, 40f);
+        // Off the straight line the car drives from its spawn points: reached by `goto pickup_area`.
+        public static readonly Vector3 Pickup = new Vector3(-20f, 0f, -30f);
 
         public static void Build()
         {
@@ -57,6 +58,7 @@ namespace Host
             Button("camera", c, car.OnChangeCameraButtonPressed);
             DragArea("car_drag", c, car.OnDrag);
             car.openedDoorIndicator = Group("door_open", c, false);
+            car.openedDoorIndicator.gameObject.AddComponent<Image>();
             car.steeringWheelImage = Add<Image>("steering_wheel", c);
 
             var fuel = Add<GasolineUI>("fuel", c);
@@ -78,6 +80,7 @@ namespace Host
             station.transform.position = GasStation;
             var refuelling = Group("refuelling", hud, false);
             station.onRefuellingStateChanged.AddListener(refuelling.SetVisible);
+            Label("refuelling_text", refuelling.transform, "Refuelling");
             Zone("gas_station_area", GasStation, new Vector3(8f, 4f, 8f), CarLayer, () => station.OnCarInPlace(true), () => station.OnCarInPlace(false));
 
             var water = Add<DrowningController>("water");

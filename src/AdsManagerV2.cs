@@ -348,9 +348,7 @@ public class AdsManagerV2 : MonoBehaviour {
                 break;
         }
 
-        // Whatever shows here has already reset the timer and advanced the rotation inside ShowAd,
-        // and this call does both again.
-        ResetAdsTimer();
+        // Whatever shows here has already reset the timer and advanced the rotation inside ShowAd.
         return true;
     }
 

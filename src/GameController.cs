@@ -181,11 +181,17 @@ public class GameController : MonoBehaviour {
   }
 
   public void OnRightBlinkerEnabled(bool enabled) {
-    CurrentCar.controller.indicatorsOn = enabled ? RCC_CarControllerV3.IndicatorsOn.Right : RCC_CarControllerV3.IndicatorsOn.Off;
+    // Only its own indicator is turned off: the toggle also goes off when the car switches to another state.
+    if (enabled || CurrentCar.controller.indicatorsOn == RCC_CarControllerV3.IndicatorsOn.Right) {
+      CurrentCar.controller.indicatorsOn = enabled ? RCC_CarControllerV3.IndicatorsOn.Right : RCC_CarControllerV3.IndicatorsOn.Off;
+    }
   }
 
   public void OnLeftBlinkerEnabled(bool enabled) {
-    CurrentCar.controller.indicatorsOn = enabled ? RCC_CarControllerV3.IndicatorsOn.Left : RCC_CarControllerV3.IndicatorsOn.Off;
+    // Only its own indicator is turned off: the toggle also goes off when the car switches to another state.
+    if (enabled || CurrentCar.controller.indicatorsOn == RCC_CarControllerV3.IndicatorsOn.Left) {
+      CurrentCar.controller.indicatorsOn = enabled ? RCC_CarControllerV3.IndicatorsOn.Left : RCC_CarControllerV3.IndicatorsOn.Off;
+    }
   }
 
   public void OnLightsEnabled(bool enabled) {

@@ -49,6 +49,8 @@ namespace RALNEDEX
 					onSceneLoadingProgressChanged?.Invoke(progress);
 				}
 			}
+			// One more frame shows 100% before the new scene replaces this one.
+			yield return null;
 
 			operation.allowSceneActivation = true;
 			while (!operation.isDone) {

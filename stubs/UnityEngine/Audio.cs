@@ -74,14 +74,20 @@ namespace UnityEngine
         public bool isPlaying => (playing && !paused) || shots.Count > 0;
 
         // From the start, except after Pause(), when it resumes where it paused.
+        // Logs what it plays, so that what a player would hear shows in the output.
         public void Play()
         {
-            if (!(playing && paused))
+            bool resume = playing && paused;
+            if (!resume)
             {
                 position = 0f;
             }
             playing = m_Clip != null;
             paused = false;
+            if (playing)
+            {
+                Debug.Log($"Audio: {name} {(resume ? "resumes" : "plays")} {m_Clip.name}");
+            }
         }
 
         public void Pause()
@@ -106,6 +112,7 @@ namespace UnityEngine
             if (clip != null)
             {
                 shots.Add(clip.length);
+                Debug.Log($"Audio: {name} plays {clip.name} once");
             }
         }
 

@@ -108,6 +108,8 @@ namespace UnityEngine
             Collider.Clear();
             SceneManager.Reset();
             Resources.Reset();
+            Input.Reset();
+            QualitySettings.Reset();
             Time.Reset();
         }
 

@@ -129,6 +129,11 @@ namespace UnityEngine
             {
                 return;
             }
+            // As in Unity, every component gets OnDisable while its siblings are still there.
+            foreach (Component c in components.ToArray())
+            {
+                EngineLoop.Disable(c);
+            }
             foreach (Component c in components.ToArray())
             {
                 if (!(c is Transform))

@@ -39,6 +39,15 @@ namespace UnityEngine
             axes[axisName] = Mathf.Clamp(value, -1f, 1f);
         }
 
+        // For tests (EngineLoop.Reset): no key held, every axis at rest.
+        internal static void Reset()
+        {
+            held.Clear();
+            downFrame.Clear();
+            upFrame.Clear();
+            axes.Clear();
+        }
+
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => downFrame.TryGetValue(key, out int f) && f == Time.frameCount;
         public static bool GetKeyUp(KeyCode key) => upFrame.TryGetValue(key, out int f) && f == Time.frameCount;

@@ -16,7 +16,11 @@ namespace UnityEngine
 {
     public static class QualitySettings
     {
-        static int level = 3;
+        const int DefaultLevel = 3;
+        static int level = DefaultLevel;
+
+        // For tests (EngineLoop.Reset): the level a new process starts with.
+        internal static void Reset() => level = DefaultLevel;
 
         public static string[] names => new[] { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" };
 

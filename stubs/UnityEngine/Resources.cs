@@ -69,7 +69,15 @@ namespace UnityEngine
             return blank;
         }
 
-        // Data assets are read again after a reset, so tests do not see each other's changes.
-        internal static void Reset() => loaded.Clear();
+        // Data assets are read again after a reset, so tests do not see each other's changes; the old ones are
+        // destroyed, so a script's cached copy reads as null and loads again, as in a new process.
+        internal static void Reset()
+        {
+            foreach (ScriptableObject data in loaded.Values.OfType<ScriptableObject>())
+            {
+                data.Kill();
+            }
+            loaded.Clear();
+        }
     }
 }

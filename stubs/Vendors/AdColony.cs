@@ -36,6 +36,8 @@ namespace AdColony
 
         // Stand-in only: the rewarded (V4VC) zones, which the real network takes from its dashboard; the host fills it.
         public static readonly HashSet<string> RewardedZones = new HashSet<string>();
+        // Stand-in only, for tests: while set, the network has no ad to fill any request with.
+        public static bool StandInNoFill;
         // Stand-in only: the options of the last Configure.
         public static AppOptions Options { get; private set; }
 
@@ -66,8 +68,8 @@ namespace AdColony
         public static void RequestInterstitialAd(string zoneId, AdOptions options)
         {
             bool known = zones.Exists(zone => zone.Identifier == zoneId);
-            Debug.Log("AdColony: request ad in zone " + zoneId + (known ? "" : " (not configured)"));
-            if (known)
+            Debug.Log("AdColony: request ad in zone " + zoneId + (known ? StandInNoFill ? " (no fill)" : "" : " (not configured)"));
+            if (known && !StandInNoFill)
             {
                 OnRequestInterstitial?.Invoke(new InterstitialAd { ZoneId = zoneId });
             }
@@ -91,6 +93,7 @@ namespace AdColony
         public static void StandInReset()
         {
             zones.Clear();
+            StandInNoFill = false;
             Options = null;
             OnConfigurationCompleted = null;
             OnRequestInterstitial = null;

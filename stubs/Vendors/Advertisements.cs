@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads (not rebuilt): ready once initialized; each ad plays to its end at once.
+// Stand-in for Unity Ads (not rebuilt): ready once initialized (unless a test set no fill); each ad plays to its end at once.
 using System;
 using System.Collections.Generic;
 
@@ -47,6 +47,8 @@ namespace UnityEngine.Advertisements
         static readonly Dictionary<string, MetaData> metaData = new Dictionary<string, MetaData>();
 
         public static bool isInitialized { get; private set; }
+        // Stand-in only, for tests: while set, the network has no ad ready.
+        public static bool StandInNoFill;
 
         public static void Initialize(string gameId, bool testMode)
         {
@@ -56,12 +58,12 @@ namespace UnityEngine.Advertisements
 
         public static bool IsReady()
         {
-            return isInitialized;
+            return isInitialized && !StandInNoFill;
         }
 
         public static bool IsReady(string placementId)
         {
-            return isInitialized;
+            return IsReady();
         }
 
         public static void Show()
@@ -91,6 +93,7 @@ namespace UnityEngine.Advertisements
         public static void StandInReset()
         {
             isInitialized = false;
+            StandInNoFill = false;
             metaData.Clear();
         }
     }

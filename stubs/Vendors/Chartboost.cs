@@ -32,13 +32,18 @@ namespace ChartboostSDK
         // Never raised here: every interstitial of the stand-in loads.
         public static event Action<CBLocation, CBImpressionError> didFailToLoadInterstitial { add { } remove { } }
 
+        // Stand-in only, for tests: while set, the network has no video to cache.
+        public static bool StandInNoFill;
         // Stand-in only: the last restrictDataCollection value.
         public static bool DataCollectionRestricted { get; private set; }
 
         public static void cacheRewardedVideo(CBLocation location)
         {
-            cached.Add(location.ToString());
-            Debug.Log("Chartboost: cache rewarded video " + location);
+            if (!StandInNoFill)
+            {
+                cached.Add(location.ToString());
+            }
+            Debug.Log("Chartboost: cache rewarded video " + location + (StandInNoFill ? " (no fill)" : ""));
         }
 
         public static bool hasRewardedVideo(CBLocation location)
@@ -74,6 +79,7 @@ namespace ChartboostSDK
         public static void StandInReset()
         {
             cached.Clear();
+            StandInNoFill = false;
             DataCollectionRestricted = false;
             didCloseInterstitial = null;
             didCompleteRewardedVideo = null;

@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP (billing, not rebuilt): the store answers a frame later, unpaid unless a test approved the next purchase.
+// Stand-in for Unity IAP (billing, not rebuilt): the store answers half a second later (its purchase dialog), unpaid unless a test approved the next purchase.
 using System;
 using System.Collections;
 using UnityEngine.Events;
@@ -87,7 +87,7 @@ namespace UnityEngine.Purchasing
 
         IEnumerator Answer(string id, bool paid)
         {
-            yield return null;
+            yield return new WaitForSeconds(0.5f);
             var product = new Product
             {
                 definition = new ProductDefinition { id = id, storeSpecificId = id },
