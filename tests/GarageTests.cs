@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using ChartboostSDK;
 using RALNEDEX;
 using UnityEngine;
@@ -11,10 +10,8 @@ using Xunit;
 
 namespace Tests
 {
-    public class GarageTests : World, IDisposable
+    public class GarageTests : World
     {
-        static readonly FieldInfo FirstLaunchCache = typeof(GameTimer).GetField("mFirstlaunchDate", BindingFlags.NonPublic | BindingFlags.Static);
-
         /// <summary>Saves the first launch that many hours ago, as the game stores it, and lets GameTimer read it again.</summary>
         static void SetFirstLaunch(double hoursAgo)
         {
@@ -22,20 +19,10 @@ namespace Tests
             ExtendedPrefs.SetLong("first_launch_date".GetHashCode().ToString(), GameTimer.Now - (long)(hoursAgo * 36e9));
         }
 
-        /// <summary>GameTimer keeps the first launch in a static, as a process does: the next test starts afresh.</summary>
-        void IDisposable.Dispose()
-        {
-            FirstLaunchCache.SetValue(null, -1L);
-            Dispose();
-        }
-
         /// <summary>Quits and starts the game again in the same save folder.</summary>
         void Restart()
         {
-            EngineLoop.Reset();
-            Advertisement.StandInReset();
-            Chartboost.StandInReset();
-            AdColony.Ads.StandInReset();
+            Quit();
             StartGame();
         }
 

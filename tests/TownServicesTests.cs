@@ -18,7 +18,7 @@ namespace Tests
         /// <summary>The program ends and starts again on the same saved data, then goes to the town.</summary>
         void RestartProgram()
         {
-            EngineLoop.Reset();
+            Quit();
             StartTown();
         }
 

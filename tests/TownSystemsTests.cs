@@ -51,7 +51,7 @@ namespace Tests
         {
             InTheCar();
             Fuel.gasoline = 0.4f;
-            EngineLoop.Reset();
+            Quit();
             StartTown();
             Assert.Equal(0.4f, Fuel.gasoline, 3);
             var other = Object.Instantiate(Resources.Load<GameObject>("car_limousine"));

@@ -22,7 +22,7 @@ namespace Tests
         /// <summary>The program quit and started again in the same save folder, then the town.</summary>
         void RestartTown()
         {
-            EngineLoop.Reset();
+            Quit();
             StartTown();
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -18,14 +19,26 @@ namespace Tests
         protected readonly List<string> Log = new List<string>();
         readonly List<string> exceptions = new List<string>();
 
+        protected static readonly FieldInfo FirstLaunchCache = typeof(GameTimer).GetField("mFirstlaunchDate", BindingFlags.NonPublic | BindingFlags.Static);
+
         protected World()
+        {
+            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "cargame-tests", Guid.NewGuid().ToString("N"));
+            Quit();
+            Application.logMessageReceived += OnLog;
+        }
+
+        /// <summary>
+        /// The program ends: the engine, the vendors' stand-ins and what the game keeps for the
+        /// process (GameTimer's first launch) start afresh; the saved data stays.
+        /// </summary>
+        protected static void Quit()
         {
             EngineLoop.Reset();
             UnityEngine.Advertisements.Advertisement.StandInReset();
             ChartboostSDK.Chartboost.StandInReset();
             AdColony.Ads.StandInReset();
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "cargame-tests", Guid.NewGuid().ToString("N"));
-            Application.logMessageReceived += OnLog;
+            FirstLaunchCache.SetValue(null, -1L);
         }
 
         void OnLog(string condition, string stackTrace, LogType type)
