@@ -53,6 +53,10 @@ namespace Tests
         public void Dispose()
         {
             Application.logMessageReceived -= OnLog;
+            if (Directory.Exists(Application.persistentDataPath))
+            {
+                Directory.Delete(Application.persistentDataPath, true);
+            }
             Assert.Empty(exceptions);
         }
 
