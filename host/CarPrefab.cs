@@ -51,7 +51,7 @@ namespace Host
 
             var radio = Add<MusicPlayer>("radio", t);
             radio.playlist = new[] { Clip("track_1", 5f), Clip("track_2", 6f), Clip("track_3", 7f) };
-            Depended("thumb_radio", radio, driverDoor, t);
+            Thumb<DependedInteractiveThumb>("thumb_radio", t, radio).dependsOn = driverDoor;
 
             var wipers = Add<CarWiper>("wipers", t);
             wipers.rotateOnInteract = true;
@@ -61,7 +61,7 @@ namespace Host
             wiperSound.clip = Clip("wiper", 0.5f);
             wiperSound.playOnAwake = false;
             wipers.onInteract.AddListener(wiperSound.Play);
-            Depended("thumb_wipers", wipers, driverDoor, t);
+            Thumb<DependedInteractiveThumb>("thumb_wipers", t, wipers).dependsOn = driverDoor;
 
             var horn = Add<Horn>("horn", t);
             horn.GetComponent<AudioSource>().clip = Clip("horn", 1f);
@@ -95,7 +95,7 @@ namespace Host
             wheel.gameObject.AddComponent<CarWheelRenderer>();
             var number = Add<CarNumber>("number_plate", t);
             number.onNumberUpdate = new CarNumber.StringEvent();
-            number.onNumberUpdate.AddListener(TextSetter(number.gameObject.AddComponent<Text>()));
+            number.onNumberUpdate.AddListener(Setter<string>(number.gameObject.AddComponent<Text>(), nameof(Text.text)));
             car.AddComponent<TuningController>();
         }
 
@@ -107,18 +107,16 @@ namespace Host
             var interactive = part.GetComponent<InteractiveCarPart>();
             interactive.rotateOnInteract = true;
             interactive.targetLocalRotation = openRotation;
-            var thumb = Add<InteractiveThumb>("thumb_" + name, part.transform);
-            thumb.target = interactive;
-            thumb.gameObject.AddComponent<Button>().onClick.AddListener(thumb.OnClick);
+            Thumb<InteractiveThumb>("thumb_" + name, part.transform, interactive);
             return interactive;
         }
 
-        static void Depended(string name, InteractiveObject target, DependableInteractiveObject dependsOn, Transform car)
+        static T Thumb<T>(string name, Transform parent, InteractiveObject target) where T : InteractiveThumb
         {
-            var thumb = Add<DependedInteractiveThumb>(name, car);
+            var thumb = Add<T>(name, parent);
             thumb.target = target;
-            thumb.dependsOn = dependsOn;
             thumb.gameObject.AddComponent<Button>().onClick.AddListener(thumb.OnClick);
+            return thumb;
         }
     }
 }

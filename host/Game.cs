@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -20,7 +19,7 @@ namespace Host
         /// <summary>The product name, as the player settings of a Unity project give it.</summary>
         public static string ProductName = Environment.GetEnvironmentVariable("PRODUCT_NAME") ?? "Car Town";
 
-        public static void Setup()
+        public static void Start()
         {
             Application.productName = ProductName;
             CarPrefab.RegisterAll();
@@ -32,11 +31,6 @@ namespace Host
             {
                 AdColony.Ads.RewardedZones.Add(config.zoneV4VC);
             }
-        }
-
-        public static void Start()
-        {
-            Setup();
             SceneManager.LoadScene(0);
             EngineLoop.Step(Frame);
         }

@@ -33,7 +33,7 @@ namespace Host
 
             var money = Add<PlayerMoney>("player_money", canvas);
             money.defaultMoney = 5000;
-            money.onMoneyUpdate.AddListener(TextSetter(Label("money", canvas)));
+            money.onMoneyUpdate.AddListener(Setter<string>(Label("money", canvas), nameof(Text.text)));
 
             var shop = Add<ShopBehaviour>("shop_behaviour", canvas);
             shop.gui = Group("shop", canvas);

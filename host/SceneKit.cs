@@ -67,22 +67,15 @@ namespace Host
             return toggle;
         }
 
-        public static Slider Slider(string name, Transform parent)
+        public static void DragArea(string name, Transform parent, UnityAction<BaseEventData> onDrag)
         {
-            return Add<Slider>(name, parent);
-        }
-
-        public static EventTrigger DragArea(string name, Transform parent, UnityAction<BaseEventData> onDrag)
-        {
-            var trigger = Add<EventTrigger>(name, parent);
             var entry = new EventTrigger.Entry { eventID = EventTriggerType.Drag };
             entry.callback.AddListener(onDrag);
-            trigger.triggers.Add(entry);
-            return trigger;
+            Add<EventTrigger>(name, parent).triggers.Add(entry);
         }
 
         /// <summary>A trigger box that reports what enters and leaves it, for the given layer.</summary>
-        public static TriggerEvents Zone(string name, Vector3 position, Vector3 size, int layer, UnityAction enter, UnityAction exit = null, Transform parent = null)
+        public static void Zone(string name, Vector3 position, Vector3 size, int layer, UnityAction enter, UnityAction exit = null, Transform parent = null)
         {
             var go = Obj(name, parent);
             go.transform.position = position;
@@ -96,23 +89,12 @@ namespace Host
             {
                 events.exit.AddListener(exit);
             }
-            return events;
         }
 
-        /// <summary>The text's setter as an event listener bound to the text itself, as the inspector binds it.</summary>
-        public static UnityAction<string> TextSetter(Text text)
+        /// <summary>A property's setter as an event listener bound to the component itself, as the inspector binds it.</summary>
+        public static UnityAction<T> Setter<T>(Component target, string property)
         {
-            return (UnityAction<string>)Delegate.CreateDelegate(typeof(UnityAction<string>), text, typeof(Text).GetProperty("text").SetMethod);
-        }
-
-        public static UnityAction<float> FillSetter(Image image)
-        {
-            return (UnityAction<float>)Delegate.CreateDelegate(typeof(UnityAction<float>), image, typeof(Image).GetProperty("fillAmount").SetMethod);
-        }
-
-        public static UnityAction<bool> ActiveSetter(GameObject go)
-        {
-            return go.SetActive;
+            return (UnityAction<T>)Delegate.CreateDelegate(typeof(UnityAction<T>), target, target.GetType().GetProperty(property).SetMethod);
         }
 
         public static AudioClip Clip(string name, float seconds)

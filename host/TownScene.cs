@@ -33,7 +33,7 @@ namespace Host
             var carCamera = Add<RCC_Camera>("car_camera");
             carCamera.gameObject.AddComponent<Camera>();
             var inCarAudio = Obj("in_car_audio");
-            carCamera.gameObject.AddComponent<AudioManager>().onPlayerInCar.AddListener(ActiveSetter(inCarAudio));
+            carCamera.gameObject.AddComponent<AudioManager>().onPlayerInCar.AddListener(inCarAudio.SetActive);
 
             var hud = Obj("hud").transform;
             var fps = Add<FPSCanvas>("fps_canvas", hud);
@@ -64,7 +64,7 @@ namespace Host
             var fuel = Add<GasolineUI>("fuel", c);
             var gauge = Add<Image>("fuel_gauge", fuel.transform);
             fuel.indicator = (RectTransform)gauge.transform;
-            fuel.onGasolineChanged.AddListener(FillSetter(gauge));
+            fuel.onGasolineChanged.AddListener(Setter<float>(gauge, nameof(Image.fillAmount)));
             var gradient = gauge.gameObject.AddComponent<GasolineImageFillGradient>();
             gradient.gradient = new Gradient();
             gradient.gradient.SetKeys(new[] { new GradientColorKey(Color.red, 0f), new GradientColorKey(Color.yellow, 0.5f), new GradientColorKey(Color.green, 1f) }, new[] { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) });
@@ -123,8 +123,8 @@ namespace Host
             settings.transmission = SettingsToggle("transmission", panel, "manual_transmission", false);
             settings.inverse = SettingsToggle("inverse", panel, "inverse_control", false);
             var sensitivity = Add<SentsivitySettings>("sensitivity", panel);
-            sensitivity.fpsLook = Slider("fps_look", sensitivity.transform);
-            sensitivity.carControls = Slider("car_controls", sensitivity.transform);
+            sensitivity.fpsLook = Add<Slider>("fps_look", sensitivity.transform);
+            sensitivity.carControls = Add<Slider>("car_controls", sensitivity.transform);
             var graphics = Add<GraphicSettings>("graphics", panel);
             var group = graphics.gameObject.AddComponent<ToggleGroup>();
             for (int i = 0; i < QualitySettings.names.Length; i++)

@@ -4,13 +4,6 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform
-    {
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11
-    }
-
     public static class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
@@ -20,8 +13,6 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
 
         public static string productName { get; set; } = "Game";
-        public static bool isEditor => false;
-        public static RuntimePlatform platform => RuntimePlatform.Android;
 
         // UNITY_PERSISTENT_DATA_PATH, else ./save; created when asked for, as Unity's always exists.
         public static string persistentDataPath

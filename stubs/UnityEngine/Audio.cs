@@ -5,33 +5,21 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        public int samples { get; private set; }
-        public int frequency { get; private set; }
-        public int channels { get; private set; }
-        public float length => frequency > 0 ? (float)samples / frequency : 0f;
+        public float length { get; private set; }
 
-        // Blank placeholder (Resources): one second long.
-        internal AudioClip() : this(44100, 1, 44100)
+        AudioClip()
         {
-        }
-
-        AudioClip(int samples, int channels, int frequency)
-        {
-            this.samples = samples;
-            this.channels = channels;
-            this.frequency = frequency;
         }
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip(lengthSamples, channels, frequency) { name = name };
+            return new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
         }
     }
 
     public class AudioListener : Behaviour
     {
         public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     public class AudioSource : Behaviour
@@ -42,10 +30,8 @@ namespace UnityEngine
         List<float> shots = new List<float>();
 
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public bool mute { get; set; }
         public bool bypassEffects { get; set; }
         public bool bypassListenerEffects { get; set; }
         public bool bypassReverbZones { get; set; }
@@ -59,16 +45,9 @@ namespace UnityEngine
                 if (value != m_Clip)
                 {
                     playing = paused = false;
-                    position = 0f;
                 }
                 m_Clip = value;
             }
-        }
-
-        public float time
-        {
-            get => position;
-            set => position = Mathf.Clamp(value, 0f, m_Clip != null ? m_Clip.length : 0f);
         }
 
         public bool isPlaying => (playing && !paused) || shots.Count > 0;
@@ -95,15 +74,9 @@ namespace UnityEngine
             paused = playing;
         }
 
-        public void UnPause()
-        {
-            paused = false;
-        }
-
         public void Stop()
         {
             playing = paused = false;
-            position = 0f;
             shots.Clear();
         }
 
@@ -131,11 +104,7 @@ namespace UnityEngine
 
         void Update()
         {
-            if (AudioListener.pause)
-            {
-                return;
-            }
-            float step = Time.unscaledDeltaTime * Mathf.Abs(pitch);
+            float step = Time.unscaledDeltaTime;
             for (int i = shots.Count - 1; i >= 0; i--)
             {
                 if ((shots[i] -= step) <= 0f)
@@ -147,17 +116,17 @@ namespace UnityEngine
             {
                 return;
             }
+            // Playing implies a clip: Play needs one and a new clip stops the voice.
             position += step;
-            if (m_Clip == null || position >= m_Clip.length)
+            if (position >= m_Clip.length)
             {
-                if (loop && m_Clip != null && m_Clip.length > 0f)
+                if (loop && m_Clip.length > 0f)
                 {
                     position %= m_Clip.length;
                 }
                 else
                 {
                     playing = false;
-                    position = 0f;
                 }
             }
         }

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Component and Behaviour: the GameObject's parts, their lookups and the enabled switch.
-using System;
 
 namespace UnityEngine
 {
@@ -17,16 +16,8 @@ namespace UnityEngine
             set => gameObject.name = value;
         }
 
-        public string tag
-        {
-            get => gameObject.tag;
-            set => gameObject.tag = value;
-        }
-
         internal virtual bool IsOn => true;
 
-        public bool CompareTag(string tag) => gameObject.CompareTag(tag);
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);

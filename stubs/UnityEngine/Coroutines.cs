@@ -24,26 +24,6 @@ namespace UnityEngine
     {
     }
 
-    // Unity runs these as nested enumerators: waiting while keepWaiting, checked once a frame.
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public virtual void Reset()
-        {
-        }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly double until;
-
-        public WaitForSecondsRealtime(float time) => until = Time.unscaledNow + time;
-
-        public override bool keepWaiting => Time.unscaledNow < until - 1e-5;
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal enum Phase { Update, Fixed, EndOfFrame }
@@ -52,18 +32,15 @@ namespace UnityEngine
         internal static readonly List<(MonoBehaviour owner, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
 
         readonly MonoBehaviour owner;
-        readonly IEnumerator root;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal bool done;
+        bool done;
         Phase phase;
         int frame;
         double until;
-        Func<bool> ready;
 
         Coroutine(MonoBehaviour owner, IEnumerator root)
         {
             this.owner = owner;
-            this.root = root;
             stack.Push(root);
         }
 
@@ -76,11 +53,11 @@ namespace UnityEngine
             return c;
         }
 
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
+        internal static void Stop(MonoBehaviour owner)
         {
             foreach (Coroutine c in running)
             {
-                if (c.owner == owner && (routine == null || c.root == routine))
+                if (c.owner == owner)
                 {
                     c.done = true;
                 }
@@ -122,7 +99,6 @@ namespace UnityEngine
                 phase = y is WaitForFixedUpdate ? Phase.Fixed : y is WaitForEndOfFrame ? Phase.EndOfFrame : Phase.Update;
                 frame = Time.frameCount;
                 until = y is WaitForSeconds w ? Time.now + w.seconds : double.NegativeInfinity;
-                ready = y is Coroutine c ? () => c.done : y is AsyncOperation op ? () => op.isDone : null;
                 return;
             }
         }
@@ -132,7 +108,7 @@ namespace UnityEngine
         {
             foreach (Coroutine c in running.ToArray())
             {
-                if (!c.done && c.phase == at && (c.ready != null ? c.ready() : at != Phase.Update || c.frame < Time.frameCount && Time.now + 1e-5 >= c.until))
+                if (!c.done && c.phase == at && (at != Phase.Update || c.frame < Time.frameCount && Time.now + 1e-5 >= c.until))
                 {
                     if (c.owner == null)
                     {

@@ -6,8 +6,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error,
-        Assert,
-        Warning,
         Log,
         Exception
     }
@@ -16,9 +14,7 @@ namespace UnityEngine
     {
         public static void Log(object message) => Write(message, LogType.Log);
         public static void LogFormat(string format, params object[] args) => Write(string.Format(format, args), LogType.Log);
-        public static void LogWarning(object message) => Write(message, LogType.Warning);
         public static void LogError(object message) => Write(message, LogType.Error);
-        public static void LogErrorFormat(string format, params object[] args) => Write(string.Format(format, args), LogType.Error);
         public static void LogException(Exception exception) => Write(exception.GetType().Name + ": " + exception.Message, LogType.Exception, exception.StackTrace);
 
         static void Write(object message, LogType type, string stackTrace = "")

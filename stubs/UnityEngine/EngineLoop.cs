@@ -15,7 +15,6 @@ namespace UnityEngine
         static readonly List<Behaviour> pendingStarts = new List<Behaviour>();
         static readonly List<GameObject> built = new List<GameObject>();
         static readonly List<Object> doomed = new List<Object>();
-        static readonly List<(Object obj, double at)> timed = new List<(Object, double)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static int building;
         internal static bool inFrame;
@@ -45,14 +44,6 @@ namespace UnityEngine
                 Each("OnGUI");
                 Coroutine.Resume(Coroutine.Phase.EndOfFrame);
                 SceneManager.EndOfFrame();
-                foreach (var t in timed.ToArray())
-                {
-                    if (t.at <= Time.now + 1e-5 && timed.Remove(t))
-                    {
-                        t.obj.Doom();
-                        doomed.Add(t.obj);
-                    }
-                }
                 while (doomed.Count > 0)
                 {
                     Object o = doomed[0];
@@ -67,7 +58,7 @@ namespace UnityEngine
             }
         }
 
-        public static void Run(float seconds, float frame = 0.02f)
+        public static void Run(float seconds, float frame)
         {
             for (double left = seconds; left > frame * 1e-3; left -= frame)
             {
@@ -103,7 +94,6 @@ namespace UnityEngine
             components.Clear();
             pendingStarts.Clear();
             doomed.Clear();
-            timed.Clear();
             Coroutine.Clear();
             Collider.Clear();
             SceneManager.Reset();
@@ -279,7 +269,7 @@ namespace UnityEngine
                 Disable(c);
                 if (c is MonoBehaviour m)
                 {
-                    Coroutine.Stop(m, null);
+                    Coroutine.Stop(m);
                 }
             }
             foreach (Transform child in go.transform.children.ToArray())
@@ -293,7 +283,5 @@ namespace UnityEngine
             obj.Doom();
             doomed.Add(obj);
         }
-
-        internal static void DestroyAt(Object obj, double at) => timed.Add((obj, at));
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's GameObject: components, activation (with the Awake/OnEnable/OnDisable messages), layer, tag and scene.
+// Stand-in for Unity's GameObject: components, activation (with the Awake/OnEnable/OnDisable messages), layer and scene.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,24 +23,17 @@ namespace UnityEngine
                 EngineLoop.objects.Add(this);
             }
             transform = (Transform)AddRaw(components.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform));
-            foreach (Type t in components.Where(t => !typeof(Transform).IsAssignableFrom(t)))
-            {
-                AddComponent(t);
-            }
         }
 
         public Transform transform { get; private set; }
         public GameObject gameObject => this;
         public int layer { get; set; }
-        public string tag { get; set; } = "Untagged";
         public Scene scene => transform.root.gameObject.sceneRef;
         public bool activeSelf => m_Active;
         public bool activeInHierarchy => m_Active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         // In a scene, active and not destroyed: what receives messages.
         internal bool Live => !isAsset && !destroyed && activeInHierarchy;
-
-        public bool CompareTag(string tag) => this.tag == tag;
 
         public void SetActive(bool value)
         {
@@ -58,12 +51,9 @@ namespace UnityEngine
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+                if (GetComponent(r.m_Type0) == null)
                 {
-                    if (t != null && GetComponent(t) == null)
-                    {
-                        AddComponent(t);
-                    }
+                    AddComponent(r.m_Type0);
                 }
             }
             Component c = AddRaw(type);

@@ -36,22 +36,10 @@ namespace UnityEngine
         GradientColorKey[] colors = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
         GradientAlphaKey[] alphas = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
 
-        public GradientColorKey[] colorKeys
-        {
-            get => (GradientColorKey[])colors.Clone();
-            set => colors = value.OrderBy(k => k.time).ToArray();
-        }
-
-        public GradientAlphaKey[] alphaKeys
-        {
-            get => (GradientAlphaKey[])alphas.Clone();
-            set => alphas = value.OrderBy(k => k.time).ToArray();
-        }
-
         public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
         {
-            this.colorKeys = colorKeys;
-            this.alphaKeys = alphaKeys;
+            colors = colorKeys.OrderBy(k => k.time).ToArray();
+            alphas = alphaKeys.OrderBy(k => k.time).ToArray();
         }
 
         public Color Evaluate(float time)

@@ -19,21 +19,24 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-        // The frame in which each key last went down / up.
+        // The frame in which each key last went down.
         static readonly Dictionary<KeyCode, int> downFrame = new Dictionary<KeyCode, int>();
-        static readonly Dictionary<KeyCode, int> upFrame = new Dictionary<KeyCode, int>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
-        // Stand-in setter: a change made between frames counts for the next frame.
+        // Stand-in setter: a key pressed between frames goes down in the next frame.
         public static void SetKey(KeyCode key, bool down)
         {
-            if (down ? held.Add(key) : held.Remove(key))
+            if (!down)
             {
-                (down ? downFrame : upFrame)[key] = Time.frameCount + 1;
+                held.Remove(key);
+            }
+            else if (held.Add(key))
+            {
+                downFrame[key] = Time.frameCount + 1;
             }
         }
 
-        // Stand-in setter for GetAxis / GetAxisRaw.
+        // Stand-in setter for GetAxis.
         public static void SetAxis(string axisName, float value)
         {
             axes[axisName] = Mathf.Clamp(value, -1f, 1f);
@@ -44,14 +47,11 @@ namespace UnityEngine
         {
             held.Clear();
             downFrame.Clear();
-            upFrame.Clear();
             axes.Clear();
         }
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => downFrame.TryGetValue(key, out int f) && f == Time.frameCount;
-        public static bool GetKeyUp(KeyCode key) => upFrame.TryGetValue(key, out int f) && f == Time.frameCount;
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
-        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
     }
 }

@@ -14,14 +14,14 @@ namespace UnityEngine
 {
     public static class JsonUtility
     {
-        public static string ToJson(object obj, bool prettyPrint = false)
+        public static string ToJson(object obj)
         {
             if (obj == null)
             {
                 return "";
             }
             MemoryStream stream = new MemoryStream();
-            JsonWriterOptions options = new JsonWriterOptions { Indented = prettyPrint, IndentSize = 4, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+            JsonWriterOptions options = new JsonWriterOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
             using (Utf8JsonWriter w = new Utf8JsonWriter(stream, options))
             {
                 WriteFields(w, obj);
@@ -232,8 +232,7 @@ namespace UnityEngine
 
         static bool IsBookkeeping(Type t) => t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour) || t == typeof(ScriptableObject);
 
-        static bool Counts(FieldInfo f) => !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute))
-            && (f.IsPublic || f.IsDefined(typeof(SerializeField))) && IsSerializable(f.FieldType);
+        static bool Counts(FieldInfo f) => !f.IsInitOnly && f.IsPublic && IsSerializable(f.FieldType);
 
         static bool IsSerializable(Type t)
         {

@@ -237,12 +237,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random generator = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            generator = new System.Random(seed);
-        }
+        static readonly System.Random generator = new System.Random();
 
         // 0..1 with both ends included, as Unity's value.
         public static float value => generator.Next(0, (1 << 24) + 1) / (float)(1 << 24);
@@ -256,12 +251,6 @@ namespace UnityEngine
     public struct LayerMask
     {
         int m_Bits;
-
-        public int value
-        {
-            get => m_Bits;
-            set => m_Bits = value;
-        }
 
         public static implicit operator int(LayerMask mask) => mask.m_Bits;
         public static implicit operator LayerMask(int bits) => new LayerMask { m_Bits = bits };

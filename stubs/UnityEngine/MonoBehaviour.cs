@@ -16,17 +16,7 @@ namespace UnityEngine
             return Coroutine.Start(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.done = true;
-            }
-        }
-
-        public void StopCoroutine(IEnumerator routine) => Coroutine.Stop(this, routine);
-
-        public void StopAllCoroutines() => Coroutine.Stop(this, null);
+        public void StopAllCoroutines() => Coroutine.Stop(this);
 
         // Calls the method by name (private too) after time seconds of scaled time.
         public void Invoke(string methodName, float time)
@@ -38,13 +28,5 @@ namespace UnityEngine
             }
             Coroutine.invokes.Add((this, methodName, Time.now + time));
         }
-
-        public void CancelInvoke() => Coroutine.invokes.RemoveAll(i => i.owner == this);
-
-        public void CancelInvoke(string methodName) => Coroutine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
-
-        public bool IsInvoking(string methodName) => Coroutine.invokes.Exists(i => i.owner == this && i.method == methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 }

@@ -59,17 +59,13 @@ namespace UnityEngine
         internal virtual void Doom() => doomed = true;
 
         // Unity defers destruction to the end of the frame; outside a frame (host, tests) it happens at once.
-        public static void Destroy(Object obj, float t = 0f)
+        public static void Destroy(Object obj)
         {
             if (obj == null)
             {
                 return;
             }
-            if (t > 0f)
-            {
-                EngineLoop.DestroyAt(obj, Time.now + t);
-            }
-            else if (EngineLoop.inFrame)
+            if (EngineLoop.inFrame)
             {
                 EngineLoop.Doom(obj);
             }
@@ -89,61 +85,46 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null)
+            if (target is GameObject go && go != null)
             {
                 go.transform.root.gameObject.sceneRef = SceneManager.dontDestroy;
             }
         }
 
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-
-        public static Object FindObjectOfType(Type type) => Found(type).FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => (T)Found(typeof(T)).FirstOrDefault();
 
         public static T[] FindObjectsOfType<T>() where T : Object => Found(typeof(T)).Cast<T>().ToArray();
 
         static IEnumerable<Object> Found(Type type) => EngineLoop.components.Where(c => type.IsInstanceOfType(c) && !c.destroyed && !c.doomed && !c.gameObject.doomed && c.gameObject.Live);
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null, null);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null);
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, null, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, position, rotation);
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, position, rotation);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, position, rotation);
-
-        // How a non-GameObject, non-Component object is copied: a new instance with its serialized fields.
-        internal virtual Object CloneAsset()
-        {
-            Object copy = (Object)Activator.CreateInstance(GetType(), true);
-            CopyFields(this, copy, new Dictionary<Object, Object>());
-            copy.name = name + "(Clone)";
-            return copy;
-        }
-
-        static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation)
+        // A GameObject (its hierarchy) or a Material, the two things the callers copy.
+        static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null)
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null)
+            if (original is Material material)
             {
-                return original.CloneAsset();
+                return new Material(material) { name = material.name + "(Clone)" };
             }
+            GameObject source = (GameObject)original;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             EngineLoop.BeginBuild();
             try
             {
-                GameObject root = Copy(source, parent, map);
+                GameObject root = Copy(source, null, map);
                 EngineLoop.Wake(root); // while building: woken at EndBuild
                 root.name = source.name + "(Clone)";
                 if (position.HasValue)
                 {
                     root.transform.SetPositionAndRotation(position.Value, rotation.Value);
                 }
-                else if (parent == null)
+                else
                 {
                     root.transform.SetPositionAndRotation(source.transform.position, source.transform.rotation);
                 }
@@ -158,7 +139,7 @@ namespace UnityEngine
                         }
                     }
                 }
-                return map[original];
+                return root;
             }
             finally
             {
@@ -171,7 +152,6 @@ namespace UnityEngine
         {
             GameObject go = source.transform is RectTransform ? new GameObject(source.name, typeof(RectTransform)) : new GameObject(source.name);
             go.layer = source.layer;
-            go.tag = source.tag;
             go.SetActive(source.activeSelf);
             Transform from = source.transform, to = go.transform;
             to.SetParent(parent, false);

@@ -12,8 +12,7 @@ namespace UnityEngine
         public bool isTrigger { get; set; }
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>(true);
 
-        // Local box; a collider without a size is a unit box. Rotation is ignored.
-        internal virtual Vector3 Center => Vector3.zero;
+        // A box round the object's position; a collider without a size is a unit box. Rotation is ignored.
         internal virtual Vector3 Size => Vector3.one;
 
         // Pairs of an enabled collider on an active object, one a trigger, one with a Rigidbody, not the same body.
@@ -21,7 +20,7 @@ namespace UnityEngine
         {
             var live = EngineLoop.components.OfType<Collider>().Where(c => c.enabled && !c.destroyed && c.gameObject.Live).Select(c =>
             {
-                Vector3 center = c.transform.TransformPoint(c.Center), s = Vector3.Scale(c.Size, c.transform.lossyScale) * 0.5f;
+                Vector3 center = c.transform.position, s = Vector3.Scale(c.Size, c.transform.lossyScale) * 0.5f;
                 Vector3 half = new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z));
                 return (c, rb: c.attachedRigidbody, min: center - half, max: center + half);
             }).ToArray();
@@ -78,10 +77,8 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
 
-        internal override Vector3 Center => center;
         internal override Vector3 Size => size;
     }
 
@@ -89,8 +86,6 @@ namespace UnityEngine
     {
         public Vector3 velocity => Vector3.zero;
         public float mass { get; set; } = 1f;
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
         public bool freezeRotation { get; set; }
     }
 }

@@ -26,7 +26,7 @@ namespace UnityEngine
 
         public static int GetQualityLevel() => level;
 
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges = true)
+        public static void SetQualityLevel(int index)
         {
             level = Mathf.Clamp(index, 0, names.Length - 1);
         }
@@ -56,7 +56,6 @@ namespace UnityEngine
         public static void CaptureScreenshot(string filename)
         {
             string path = Path.Combine(Application.persistentDataPath, filename);
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
             File.WriteAllBytes(path, Convert.FromBase64String(BlankPng));
             Debug.Log("ScreenCapture " + path);
         }

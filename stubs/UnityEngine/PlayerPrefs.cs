@@ -1,4 +1,5 @@
 // Stand-in for Unity's PlayerPrefs: typed values kept in playerprefs.json under Application.persistentDataPath, written on every change.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -54,12 +55,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) => Set(key, value ?? "");
         public static bool HasKey(string key) => Values.ContainsKey(key);
 
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-            Save();
-        }
-
         public static void DeleteAll()
         {
             Values.Clear();
@@ -69,37 +64,25 @@ namespace UnityEngine
         public static void Save()
         {
             Dictionary<string, object> all = Values;
-            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
             using FileStream stream = File.Create(FilePath);
             using Utf8JsonWriter w = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = true });
             w.WriteStartObject();
-            w.WriteStartObject("int");
+            Section<int>(w, "int", all, w.WriteNumber);
+            Section<float>(w, "float", all, w.WriteNumber);
+            Section<string>(w, "string", all, w.WriteString);
+            w.WriteEndObject();
+        }
+
+        static void Section<T>(Utf8JsonWriter w, string name, Dictionary<string, object> all, Action<string, T> write)
+        {
+            w.WriteStartObject(name);
             foreach (KeyValuePair<string, object> p in all)
             {
-                if (p.Value is int i)
+                if (p.Value is T value)
                 {
-                    w.WriteNumber(p.Key, i);
+                    write(p.Key, value);
                 }
             }
-            w.WriteEndObject();
-            w.WriteStartObject("float");
-            foreach (KeyValuePair<string, object> p in all)
-            {
-                if (p.Value is float f)
-                {
-                    w.WriteNumber(p.Key, f);
-                }
-            }
-            w.WriteEndObject();
-            w.WriteStartObject("string");
-            foreach (KeyValuePair<string, object> p in all)
-            {
-                if (p.Value is string s)
-                {
-                    w.WriteString(p.Key, s);
-                }
-            }
-            w.WriteEndObject();
             w.WriteEndObject();
         }
     }

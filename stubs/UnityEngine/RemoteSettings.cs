@@ -1,6 +1,5 @@
 // Stand-in for Unity's RemoteSettings (the server): values come from the flat JSON object in remote_settings.json under Application.persistentDataPath.
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text.Json;
 
@@ -39,33 +38,13 @@ namespace UnityEngine
             }
         }
 
-        static bool TryGet(string key, out string value)
+        public static bool GetBool(string key)
         {
             if (values == null || readFrom != FilePath)
             {
                 Read();
             }
-            return values.TryGetValue(key, out value);
-        }
-
-        public static bool GetBool(string key, bool defaultValue = false)
-        {
-            return TryGet(key, out string v) && bool.TryParse(v, out bool b) ? b : defaultValue;
-        }
-
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            return TryGet(key, out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return TryGet(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
-        }
-
-        public static string GetString(string key, string defaultValue = "")
-        {
-            return TryGet(key, out string v) ? v : defaultValue;
+            return values.TryGetValue(key, out string v) && bool.TryParse(v, out bool b) && b;
         }
     }
 }

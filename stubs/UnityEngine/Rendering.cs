@@ -1,4 +1,4 @@
-// Stand-in for Unity's rendering objects: cameras, renderers, materials with a property table, shaders and textures; nothing is drawn.
+// Stand-in for Unity's rendering objects: cameras, renderers, materials with a property table, shaders and sprites; nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,28 +6,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
-
-        // The first enabled camera tagged MainCamera, else the first enabled camera.
-        public static Camera main
-        {
-            get
-            {
-                Camera first = null;
-                foreach (Camera c in FindObjectsOfType<Camera>())
-                {
-                    if (!c.isActiveAndEnabled)
-                    {
-                        continue;
-                    }
-                    if (c.gameObject.tag == "MainCamera")
-                    {
-                        return c;
-                    }
-                    first = first ?? c;
-                }
-                return first;
-            }
-        }
     }
 
     public class Shader : Object
@@ -40,7 +18,7 @@ namespace UnityEngine
 
         public static Shader Find(string name)
         {
-            if (!cache.TryGetValue(name, out Shader s) || s == null)
+            if (!cache.TryGetValue(name, out Shader s))
             {
                 cache[name] = s = new Shader { name = name };
             }
@@ -54,11 +32,6 @@ namespace UnityEngine
         internal Renderer owner;
 
         public Shader shader { get; set; }
-
-        // Blank placeholder (Resources).
-        internal Material() : this(Shader.Find("Standard"))
-        {
-        }
 
         public Material(Shader shader)
         {
@@ -78,11 +51,8 @@ namespace UnityEngine
             set => SetColor("_Color", value);
         }
 
-        public bool HasProperty(string name) => props.ContainsKey(name);
         public void SetColor(string name, Color value) => props[name] = value;
         public Color GetColor(string name) => props.TryGetValue(name, out object v) && v is Color c ? c : default;
-        public void SetFloat(string name, float value) => props[name] = value;
-        public float GetFloat(string name) => props.TryGetValue(name, out object v) && v is float f ? f : 0f;
 
         public void CopyPropertiesFromMaterial(Material mat)
         {
@@ -91,15 +61,11 @@ namespace UnityEngine
                 props[p.Key] = p.Value;
             }
         }
-
-        internal override Object CloneAsset() => new Material(this) { name = name + "(Clone)" };
     }
 
     public class Renderer : Component
     {
         Material[] m_Materials = new Material[0];
-
-        public bool enabled { get; set; } = true;
 
         public Material[] sharedMaterials
         {
@@ -107,11 +73,7 @@ namespace UnityEngine
             set => m_Materials = (Material[])value.Clone();
         }
 
-        public Material sharedMaterial
-        {
-            get => m_Materials.Length > 0 ? m_Materials[0] : null;
-            set => m_Materials = new[] { value };
-        }
+        public Material sharedMaterial => m_Materials.Length > 0 ? m_Materials[0] : null;
 
         // Unity's rule: reading materials gives this renderer its own copies on first use.
         public Material[] materials
@@ -120,46 +82,19 @@ namespace UnityEngine
             {
                 for (int i = 0; i < m_Materials.Length; i++)
                 {
-                    Own(i);
+                    Material m = m_Materials[i];
+                    if (m != null && m.owner != this)
+                    {
+                        m_Materials[i] = new Material(m) { name = m.name + " (Instance)", owner = this };
+                    }
                 }
                 return sharedMaterials;
             }
-            set => sharedMaterials = value;
-        }
-
-        public Material material
-        {
-            get => m_Materials.Length > 0 ? Own(0) : null;
-            set => sharedMaterial = value;
-        }
-
-        Material Own(int i)
-        {
-            Material m = m_Materials[i];
-            if (m != null && m.owner != this)
-            {
-                m_Materials[i] = m = new Material(m) { name = m.name + " (Instance)", owner = this };
-            }
-            return m;
         }
     }
 
     public class MeshRenderer : Renderer
     {
-    }
-
-    public class Texture : Object
-    {
-        internal Texture()
-        {
-        }
-    }
-
-    public class Texture2D : Texture
-    {
-        internal Texture2D()
-        {
-        }
     }
 
     public class Sprite : Object

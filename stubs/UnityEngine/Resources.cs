@@ -1,4 +1,4 @@
-// Stand-in for Unity's Resources: the host's prefabs by name, ScriptableObjects from Resources/<name>.json, blank placeholders for missing art.
+// Stand-in for Unity's Resources: the host's prefabs by name, ScriptableObjects from Resources/<name>.json, blank placeholders for missing sprites.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
-        static readonly Type[] placeholders = { typeof(Sprite), typeof(AudioClip), typeof(Material), typeof(Texture2D), typeof(Texture) };
         internal static int building;
 
         // Stand-in: what build creates under root is a prefab asset (no messages, in no scene, not found by Find*).
@@ -34,12 +33,11 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 
-        public static Object Load(string path, Type systemTypeInstance)
+        public static Object Load(string path, Type type)
         {
-            Type type = systemTypeInstance;
             if (prefabs.TryGetValue(path, out GameObject prefab))
             {
-                return type.IsInstanceOfType(prefab) ? prefab : typeof(Component).IsAssignableFrom(type) ? prefab.GetComponent(type) : null;
+                return type.IsInstanceOfType(prefab) ? prefab : null;
             }
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
             if (!loaded.TryGetValue(path, out Object data) && File.Exists(file))
@@ -56,15 +54,14 @@ namespace UnityEngine
             {
                 return type.IsInstanceOfType(data) ? data : null;
             }
-            if (!placeholders.Contains(type))
+            if (type != typeof(Sprite))
             {
                 return null;
             }
-            string key = type.Name + ":" + path;
+            string key = "Sprite:" + path;
             if (!loaded.TryGetValue(key, out Object blank))
             {
-                loaded[key] = blank = (Object)Activator.CreateInstance(type == typeof(Texture) ? typeof(Texture2D) : type, true);
-                blank.name = path;
+                loaded[key] = blank = new Sprite { name = path };
             }
             return blank;
         }

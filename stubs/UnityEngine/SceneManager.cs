@@ -1,8 +1,6 @@
 // Stand-in for Unity's SceneManager: the host registers each scene's build code by build index; loading runs it.
 using System;
 using System.Collections.Generic;
-using System.Linq;
-using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -14,14 +12,11 @@ namespace UnityEngine
         public bool isDone { get; private set; }
         public bool allowSceneActivation { get; set; } = true;
 
-        public event Action<AsyncOperation> completed;
-
         internal void Complete()
         {
             load();
             progress = 1f;
             isDone = true;
-            completed?.Invoke(this);
         }
     }
 }
@@ -40,26 +35,20 @@ namespace UnityEngine.SceneManagement
         {
             public int buildIndex;
             public string name;
-            public bool loaded;
         }
 
         internal Data data;
 
         public int buildIndex => data?.buildIndex ?? -1;
         public string name => data?.name;
-        public bool isLoaded => data != null && data.loaded;
-        public bool IsValid() => data != null;
     }
 
     public static class SceneManager
     {
         static readonly Dictionary<int, (string name, Action build)> scenes = new Dictionary<int, (string, Action)>();
-        static readonly List<Action> pending = new List<Action>();
         static readonly List<AsyncOperation> operations = new List<AsyncOperation>();
-        internal static readonly Scene dontDestroy = new Scene { data = new Scene.Data { buildIndex = -1, name = "DontDestroyOnLoad", loaded = true } };
+        internal static readonly Scene dontDestroy = new Scene { data = new Scene.Data { buildIndex = -1, name = "DontDestroyOnLoad" } };
         static Scene active, building;
-
-        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         internal static Scene ForNewObject => building.data != null ? building : active;
 
@@ -68,32 +57,16 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() => active;
 
-        // From a script (inside a frame) the load happens at the end of the frame; from the host at once.
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
-        {
-            if (EngineLoop.inFrame)
-            {
-                pending.Add(() => Load(sceneBuildIndex, mode));
-            }
-            else
-            {
-                Load(sceneBuildIndex, mode);
-            }
-        }
-
-        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => LoadScene(IndexOf(sceneName), mode);
+        // At once: the host calls it between frames.
+        public static void LoadScene(int sceneBuildIndex) => Load(sceneBuildIndex, LoadSceneMode.Single);
 
         // Progress rises to 0.9 over three frames; the scene loads at the end of the next frame that allows activation.
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single)
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
         {
             AsyncOperation op = new AsyncOperation { load = () => Load(sceneBuildIndex, mode) };
             operations.Add(op);
             return op;
         }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => LoadSceneAsync(IndexOf(sceneName), mode);
-
-        static int IndexOf(string name) => scenes.Where(s => s.Value.name == name).Select(s => s.Key).DefaultIfEmpty(-1).First();
 
         static void Load(int buildIndex, LoadSceneMode mode)
         {
@@ -102,7 +75,7 @@ namespace UnityEngine.SceneManagement
                 Debug.LogError("Scene with build index " + buildIndex + " couldn't be loaded because it has not been registered");
                 return;
             }
-            Scene scene = new Scene { data = new Scene.Data { buildIndex = buildIndex, name = entry.name, loaded = true } };
+            Scene scene = new Scene { data = new Scene.Data { buildIndex = buildIndex, name = entry.name } };
             if (mode == LoadSceneMode.Single)
             {
                 foreach (GameObject go in EngineLoop.objects.ToArray())
@@ -111,10 +84,6 @@ namespace UnityEngine.SceneManagement
                     {
                         go.Kill();
                     }
-                }
-                if (active.data != null)
-                {
-                    active.data.loaded = false;
                 }
                 Time.levelLoaded = Time.now;
             }
@@ -133,7 +102,6 @@ namespace UnityEngine.SceneManagement
                 building = default;
                 EngineLoop.EndBuild();
             }
-            sceneLoaded?.Invoke(scene, mode);
         }
 
         internal static void EndOfFrame()
@@ -150,18 +118,11 @@ namespace UnityEngine.SceneManagement
                     op.Complete();
                 }
             }
-            Action[] now = pending.ToArray();
-            pending.Clear();
-            foreach (Action load in now)
-            {
-                load();
-            }
         }
 
         internal static void Reset()
         {
             active = building = default;
-            pending.Clear();
             operations.Clear();
         }
     }

@@ -8,14 +8,12 @@ namespace UnityEngine
         static float delta, unscaledDelta;
 
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime => 0.02f;
         public static int frameCount { get; private set; }
 
-        // Inside FixedUpdate Unity reports the fixed step and the fixed clock.
+        // Inside FixedUpdate Unity reports the fixed step.
         public static float deltaTime => inFixed ? fixedDeltaTime : delta;
-        public static float time => (float)(inFixed ? fixedNow : now);
         public static float unscaledDeltaTime => unscaledDelta;
-        public static float unscaledTime => (float)unscaledNow;
         public static float realtimeSinceStartup => (float)unscaledNow;
         public static float timeSinceLevelLoad => (float)(now - levelLoaded);
 
@@ -45,7 +43,6 @@ namespace UnityEngine
             delta = unscaledDelta = 0f;
             frameCount = 0;
             timeScale = 1f;
-            fixedDeltaTime = 0.02f;
             inFixed = false;
         }
     }

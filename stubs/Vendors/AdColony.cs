@@ -27,7 +27,6 @@ namespace AdColony
     public class InterstitialAd
     {
         public string ZoneId;
-        public bool Expired;
     }
 
     public static class Ads

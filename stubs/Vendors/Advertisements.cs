@@ -1,6 +1,7 @@
 // Stand-in for Unity Ads (not rebuilt): ready once initialized (unless a test set no fill); each ad plays to its end at once.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Advertisements
 {
@@ -33,12 +34,7 @@ namespace UnityEngine.Advertisements
 
         public override string ToString()
         {
-            var pairs = new List<string>();
-            foreach (var pair in values)
-            {
-                pairs.Add(pair.Key + "=" + pair.Value);
-            }
-            return category + " {" + string.Join(", ", pairs) + "}";
+            return category + " {" + string.Join(", ", values.Select(pair => pair.Key + "=" + pair.Value)) + "}";
         }
     }
 

@@ -34,8 +34,6 @@ namespace ChartboostSDK
 
         // Stand-in only, for tests: while set, the network has no video to cache.
         public static bool StandInNoFill;
-        // Stand-in only: the last restrictDataCollection value.
-        public static bool DataCollectionRestricted { get; private set; }
 
         public static void cacheRewardedVideo(CBLocation location)
         {
@@ -71,7 +69,6 @@ namespace ChartboostSDK
 
         public static void restrictDataCollection(bool restrict)
         {
-            DataCollectionRestricted = restrict;
             Debug.Log("Chartboost: restrict data collection " + restrict);
         }
 
@@ -80,7 +77,6 @@ namespace ChartboostSDK
         {
             cached.Clear();
             StandInNoFill = false;
-            DataCollectionRestricted = false;
             didCloseInterstitial = null;
             didCompleteRewardedVideo = null;
         }

@@ -6,8 +6,6 @@ using UnityEngine.UI;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-
     public enum PurchaseFailureReason
     {
         PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid,
@@ -16,16 +14,13 @@ namespace UnityEngine.Purchasing
 
     public class ProductDefinition
     {
-        public string id;
         public string storeSpecificId;
-        public ProductType type;
     }
 
     public class ProductMetadata
     {
         public decimal localizedPrice;
         public string isoCurrencyCode;
-        public string localizedPriceString;
     }
 
     public class Product
@@ -33,7 +28,6 @@ namespace UnityEngine.Purchasing
         public ProductDefinition definition;
         public ProductMetadata metadata;
         public string transactionID;
-        public bool hasReceipt;
     }
 
     [RequireComponent(typeof(Button))]
@@ -90,16 +84,14 @@ namespace UnityEngine.Purchasing
             yield return new WaitForSeconds(0.5f);
             var product = new Product
             {
-                definition = new ProductDefinition { id = id, storeSpecificId = id },
+                definition = new ProductDefinition { storeSpecificId = id },
                 metadata = new ProductMetadata()
             };
             if (paid)
             {
                 product.transactionID = Guid.NewGuid().ToString();
-                product.hasReceipt = true;
                 product.metadata.localizedPrice = 0.99m;
                 product.metadata.isoCurrencyCode = "USD";
-                product.metadata.localizedPriceString = "$0.99";
                 Debug.Log("IAP: purchase " + id + " paid, transaction " + product.transactionID);
                 onPurchaseComplete.Invoke(product);
             }

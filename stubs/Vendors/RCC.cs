@@ -100,12 +100,7 @@ public class RCC_EnterExitCar : MonoBehaviour
         player.SetActive(false);
         RCC_CarControllerV3 car = GetComponent<RCC_CarControllerV3>();
         car.canControl = true;
-        // The car camera may be hidden, which FindObjectOfType does not see.
-        carCamera = FindObjectOfType<RCC_Camera>();
-        if (carCamera == null)
-        {
-            carCamera = RCC_Camera.all.Find(camera => camera != null);
-        }
+        carCamera = RCC_Camera.all.Find(camera => camera != null);
         if (carCamera != null)
         {
             carCamera.playerCar = car;
@@ -184,7 +179,6 @@ public class RCC_Camera : MonoBehaviour
         {
             case CameraMode.FPS: offset = new Vector3(-0.35f, 1.1f, 0.1f); break;
             case CameraMode.WHEEL: offset = new Vector3(1.1f, 0.4f, 1.3f); break;
-            case CameraMode.TOP: offset = new Vector3(0f, 15f, 0f); break;
             default: offset = new Vector3(0f, 2f, -6f); break;
         }
         transform.position = car.position + look * offset;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's event system data and EventTrigger: the host delivers pointer events by calling the trigger's handlers.
+// Stand-in for Unity's event system data and EventTrigger: the host delivers drags by calling the trigger's OnDrag.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -7,8 +7,7 @@ namespace UnityEngine.EventSystems
 {
     public enum EventTriggerType
     {
-        PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll,
-        UpdateSelected, Select, Deselect, Move, InitializePotentialDrag, BeginDrag, EndDrag, Submit, Cancel
+        Drag = 5
     }
 
     public class BaseEventData
@@ -17,7 +16,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
     }
 
@@ -31,13 +29,13 @@ namespace UnityEngine.EventSystems
         [Serializable]
         public class Entry
         {
-            public EventTriggerType eventID = EventTriggerType.PointerClick;
+            public EventTriggerType eventID;
             public TriggerEvent callback = new TriggerEvent();
         }
 
         public List<Entry> triggers = new List<Entry>();
 
-        void Execute(EventTriggerType id, BaseEventData data)
+        public void OnDrag(PointerEventData eventData)
         {
             if (!isActiveAndEnabled)
             {
@@ -45,18 +43,11 @@ namespace UnityEngine.EventSystems
             }
             foreach (Entry e in triggers.ToArray())
             {
-                if (e.eventID == id)
+                if (e.eventID == EventTriggerType.Drag)
                 {
-                    e.callback.Invoke(data);
+                    e.callback.Invoke(eventData);
                 }
             }
         }
-
-        public void OnPointerDown(PointerEventData eventData) => Execute(EventTriggerType.PointerDown, eventData);
-        public void OnPointerUp(PointerEventData eventData) => Execute(EventTriggerType.PointerUp, eventData);
-        public void OnPointerClick(PointerEventData eventData) => Execute(EventTriggerType.PointerClick, eventData);
-        public void OnBeginDrag(PointerEventData eventData) => Execute(EventTriggerType.BeginDrag, eventData);
-        public void OnDrag(PointerEventData eventData) => Execute(EventTriggerType.Drag, eventData);
-        public void OnEndDrag(PointerEventData eventData) => Execute(EventTriggerType.EndDrag, eventData);
     }
 }

@@ -2,15 +2,12 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
     public class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
-        public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 }
 
@@ -19,19 +16,14 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         public Color color { get; set; } = Color.white;
-        public bool raycastTarget { get; set; } = true;
     }
 
-    public class MaskableGraphic : Graphic
-    {
-    }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text { get; set; } = "";
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         float m_FillAmount = 1f;
 
@@ -48,9 +40,6 @@ namespace UnityEngine.UI
     {
         public bool interactable { get; set; } = true;
         public Graphic targetGraphic { get; set; }
-
-        // Whether a pointer may use it: active, enabled and interactable.
-        protected bool Usable => isActiveAndEnabled && interactable;
     }
 
     public class Button : Selectable
@@ -61,15 +50,6 @@ namespace UnityEngine.UI
         }
 
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-
-        // A click as the pointer delivers it.
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            if (Usable)
-            {
-                onClick.Invoke();
-            }
-        }
     }
 
     public class Toggle : Selectable
@@ -97,7 +77,7 @@ namespace UnityEngine.UI
         }
 
         // Raises onValueChanged only when the value changes. Turning on switches off the rest of
-        // the group; the last toggle on in a group that does not allow switching off stays on.
+        // the group; the last toggle on in a group stays on.
         public bool isOn
         {
             get => m_IsOn;
@@ -108,7 +88,7 @@ namespace UnityEngine.UI
                     return;
                 }
                 bool grouped = m_Group != null && m_Group.isActiveAndEnabled && isActiveAndEnabled;
-                if (!value && grouped && !m_Group.allowSwitchOff && !m_Group.toggles.Exists(t => t != this && t.m_IsOn))
+                if (!value && grouped && !m_Group.toggles.Exists(t => t != this && t.m_IsOn))
                 {
                     return;
                 }
@@ -145,22 +125,11 @@ namespace UnityEngine.UI
         {
             m_Group?.toggles.Remove(this);
         }
-
-        // A click as the pointer delivers it.
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            if (Usable)
-            {
-                isOn = !isOn;
-            }
-        }
     }
 
     public class ToggleGroup : MonoBehaviour
     {
         internal List<Toggle> toggles = new List<Toggle>();
-
-        public bool allowSwitchOff { get; set; }
     }
 
     public class Slider : Selectable
