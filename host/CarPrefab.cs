@@ -94,7 +94,6 @@ namespace Host
             wheel.sharedMaterials = new[] { new Material(Shader.Find("Standard")) };
             wheel.gameObject.AddComponent<CarWheelRenderer>();
             var number = Add<CarNumber>("number_plate", t);
-            number.onNumberUpdate = new CarNumber.StringEvent();
             number.onNumberUpdate.AddListener(Setter<string>(number.gameObject.AddComponent<Text>(), nameof(Text.text)));
             car.AddComponent<TuningController>();
         }
