@@ -66,7 +66,6 @@ namespace Host
             fuel.indicator = (RectTransform)gauge.transform;
             fuel.onGasolineChanged.AddListener(Setter<float>(gauge, nameof(Image.fillAmount)));
             var gradient = gauge.gameObject.AddComponent<GasolineImageFillGradient>();
-            gradient.gradient = new Gradient();
             gradient.gradient.SetKeys(new[] { new GradientColorKey(Color.red, 0f), new GradientColorKey(Color.yellow, 0.5f), new GradientColorKey(Color.green, 1f) }, new[] { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) });
             Button("refuel", fuel.transform, fuel.OnRefuelButtonClick);
 
