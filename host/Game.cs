@@ -38,7 +38,7 @@ namespace Host
         /// <summary>Runs one typed command, then a frame; returns what `show` prints.</summary>
         public static string Execute(string line)
         {
-            var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            var words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0)
             {
                 return "";

@@ -1,10 +1,11 @@
 using System;
+using UnityEngine;
 
 namespace Host
 {
     /// <summary>
     /// The start: loads the garage, then runs one typed command a line, each followed by a frame,
-    /// until `quit` or the end of input.
+    /// until `quit` or the end of input, then ends the scenes as Unity ends an app.
     /// </summary>
     public static class Program
     {
@@ -24,6 +25,7 @@ namespace Host
                     Console.WriteLine("? " + e.Message);
                 }
             }
+            EngineLoop.Quit();
         }
     }
 }

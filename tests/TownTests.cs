@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using Host;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
@@ -130,6 +132,16 @@ namespace Tests
             Assert.Contains("text odometer: 000001", Do("wait 35", "show"));
             RestartTown();
             Assert.Contains("text odometer: 000001", Do("show"));
+        }
+
+        [Fact]
+        public void Quit_EndsTheScenesSoTheDrivesFuelAndDistanceAreSaved()
+        {
+            System.Console.SetIn(new StringReader("click start\nwait 1\nclick thumb_door_FL\nwait 1.5\nclick enter\ngas 1\nwait 10\n"));
+            Program.Main();
+            Assert.False(Get<Gasoline>());
+            Assert.InRange(PlayerPrefs.GetFloat("sedan_gasoline".GetHashCode().ToString()), 0.5f, 0.9999f);
+            Assert.True(PlayerPrefs.GetFloat("sedan_passed_distance".GetHashCode().ToString()) > 0.1f);
         }
 
         [Fact]

@@ -34,7 +34,7 @@ namespace Tests
         /// </summary>
         protected static void Quit()
         {
-            EngineLoop.Reset();
+            EngineLoop.Quit();
             UnityEngine.Advertisements.Advertisement.StandInReset();
             ChartboostSDK.Chartboost.StandInReset();
             AdColony.Ads.StandInReset();
@@ -52,6 +52,7 @@ namespace Tests
 
         public void Dispose()
         {
+            Quit();
             Application.logMessageReceived -= OnLog;
             if (Directory.Exists(Application.persistentDataPath))
             {

@@ -77,6 +77,20 @@ namespace UnityEngine
             }
         }
 
+        // The app ends, as Unity ends it: OnApplicationQuit, then every object destroyed (OnDisable, OnDestroy), PlayerPrefs saved.
+        public static void Quit()
+        {
+            foreach (Component c in components.ToArray())
+            {
+                if (c.enabledCalled)
+                {
+                    Send(c, "OnApplicationQuit");
+                }
+            }
+            Reset();
+            PlayerPrefs.Save();
+        }
+
         // For tests: destroys every scene object (DontDestroyOnLoad ones too); registered prefabs and scenes stay.
         public static void Reset()
         {
