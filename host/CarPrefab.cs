@@ -6,8 +6,8 @@ using static Host.SceneKit;
 namespace Host
 {
     /// <summary>
-    /// The car prefabs, one per catalogue car (they differ only in the car id that fuel and
-    /// odometer keep their values under). The garage shows the same prefab.
+    /// The car prefabs, one per catalogue car (they differ in the car id that fuel and odometer keep
+    /// their values under and in the catalogue's top speed), and the garage models beside them.
     /// </summary>
     public static class CarPrefab
     {
@@ -20,8 +20,21 @@ namespace Host
                 if (Resources.Load<GameObject>("car_" + id) == null)
                 {
                     Resources.BuildPrefab("car_" + id, root => Build(root, id));
+                    Resources.BuildPrefab("garage_" + id, GarageModel);
                 }
             }
+            // The catalogue names the prefabs, so it is read once they all exist.
+            foreach (var id in CarIds)
+            {
+                Resources.Load<GameObject>("car_" + id).GetComponent<RCC_CarControllerV3>().maxspeed = CarSettings.Instance.FindCarById(id).maxSpeed;
+            }
+        }
+
+        /// <summary>The car as the garage shows it: its body with what the tuning reaches, and the controller whose engine the garage stops.</summary>
+        static void GarageModel(GameObject car)
+        {
+            car.AddComponent<RCC_CarControllerV3>();
+            Body(car);
         }
 
         static void Build(GameObject car, string id)
@@ -86,7 +99,12 @@ namespace Host
             car.AddComponent<CarBehaviour>();
             car.AddComponent<Gasoline>().carId = id;
             car.AddComponent<Odometer>().carId = id;
+            Body(car);
+        }
 
+        static void Body(GameObject car)
+        {
+            var t = car.transform;
             var body = Add<MeshRenderer>("body", t);
             body.sharedMaterials = new[] { new Material(Shader.Find("Standard")), new Material(Shader.Find("Standard")) };
             body.gameObject.AddComponent<CarChasisRenderer>().materialIndex = 1;

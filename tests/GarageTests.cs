@@ -38,6 +38,8 @@ namespace Tests
             Assert.Contains("text engine_type: 1.7 petrol\ntext power: 83\ntext max_speed: 140", shown);
             Assert.Contains("image car_image_0: fill 1.00 color RGBA(1.000, 1.000, 1.000, 1.000)", shown);
             Assert.Contains("image car_image_2: fill 1.00 " + Dimmed, shown);
+            Assert.DoesNotContain("thumb_door", shown);
+            Assert.DoesNotContain("dash_speed", shown);
             var place = Find("car_place").transform;
             Assert.Equal(new[] { false, false, true }, Enumerable.Range(0, place.childCount).Select(i => place.GetChild(i).gameObject.activeSelf));
         }

@@ -130,6 +130,7 @@ namespace Tests
             Assert.Contains("text dash_rpm: " + rpm, shown);
 
             Assert.Contains("text odometer: 000001", Do("wait 35", "show"));
+            Assert.Equal(160f, car.speed);
             RestartTown();
             Assert.Contains("text odometer: 000001", Do("show"));
         }
