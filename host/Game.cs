@@ -61,7 +61,8 @@ namespace Host
                     Find(words[1]).GetComponent<EventTrigger>().OnDrag(data);
                     break;
                 case "gas":
-                    PlayersCar().gasInput = Mathf.Clamp01(Number(1));
+                    var car = PlayersCar() ?? throw new ArgumentException("not in a car");
+                    car.gasInput = Mathf.Clamp01(Number(1));
                     break;
                 case "goto":
                     var mover = PlayersCar() ? PlayersCar().transform : UnityEngine.Object.FindObjectOfType<CharacterMotor>().transform;
@@ -109,6 +110,10 @@ namespace Host
             if (toggle)
             {
                 toggle.isOn = !toggle.isOn;
+            }
+            else if (!target.GetComponent<Button>())
+            {
+                throw new ArgumentException(target.name + " is not a button or toggle");
             }
             else if (target.GetComponent<Button>().interactable)
             {

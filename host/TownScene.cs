@@ -103,6 +103,7 @@ namespace Host
             Button("resume", pause.pauseUI, () => pause.SetPause(false)).gameObject.AddComponent<BackButton>();
             Button("open_settings", pause.pauseUI, settings.Show);
             Button("restart", pause.pauseUI, GlobalEvents.OnRestartPressed);
+            Button("garage", pause.pauseUI, () => GlobalEvents.OnIntentToSwitchScene(0));
             var share = Add<NativeShare>("share", pause.pauseUI);
             share.gameObject.AddComponent<Button>().onClick.AddListener(share.Share);
             var analytics = share.gameObject.AddComponent<GUIAnalyticsButton>();

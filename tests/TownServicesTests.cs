@@ -64,11 +64,24 @@ namespace Tests
         }
 
         [Fact]
-        public void IntentToSwitchScene_LoadsThatScene()
+        public void T21_PauseMenuLeadsToTheGarageWithThePlayersCarAndStartGoesBack()
         {
             StartTown();
-            GlobalEvents.OnIntentToSwitchScene(0);
-            Assert.StartsWith("scene Garage", Do("wait 0.2", "show"));
+            var loading = Do("click close_settings", "click pause", "click garage", "show", "show", "show", "show");
+            Assert.Contains("text loading_progress: 100%", loading);
+            var garage = Do("show");
+            Assert.StartsWith("scene Garage", garage);
+            Assert.Contains("toggle car_0: on", garage);
+            Assert.Contains("text engine_type: 1.6 petrol", garage);
+            Assert.StartsWith("scene Town", Do("click start", "wait 1", "show"));
+        }
+
+        [Fact]
+        public void Host_CommandsThatCannotApplyOnFootAnswerPlainly()
+        {
+            StartTown();
+            Assert.Equal("not in a car", Assert.Throws<ArgumentException>(() => Do("gas 1")).Message);
+            Assert.Equal("horn is not a button or toggle", Assert.Throws<ArgumentException>(() => Do("click horn")).Message);
         }
 
         [Fact]

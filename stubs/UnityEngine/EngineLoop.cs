@@ -20,7 +20,7 @@ namespace UnityEngine
         internal static bool inFrame;
 
         // One frame of the given length: Starts, fixed steps (FixedUpdate, WaitForFixedUpdate, triggers),
-        // Update, coroutines, Invokes, LateUpdate, OnGUI, WaitForEndOfFrame, scene loads, destroys.
+        // Update, coroutines, Invokes, LateUpdate, OnGUI, WaitForEndOfFrame, scene loads and their Starts, destroys.
         public static void Step(float seconds)
         {
             inFrame = true;
@@ -44,6 +44,8 @@ namespace UnityEngine
                 Each("OnGUI");
                 Coroutine.Resume(Coroutine.Phase.EndOfFrame);
                 SceneManager.EndOfFrame();
+                // A scene loaded at the end of this frame starts before it is seen, as in Unity.
+                RunStarts();
                 while (doomed.Count > 0)
                 {
                     Object o = doomed[0];
