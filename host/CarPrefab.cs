@@ -15,13 +15,15 @@ namespace Host
 
         public static void RegisterAll()
         {
+            // The prefabs are made once a process; the tests start the game many times.
+            if (Resources.Load<GameObject>("car_" + CarIds[0]) != null)
+            {
+                return;
+            }
             foreach (var id in CarIds)
             {
-                if (Resources.Load<GameObject>("car_" + id) == null)
-                {
-                    Resources.BuildPrefab("car_" + id, root => Build(root, id));
-                    Resources.BuildPrefab("garage_" + id, GarageModel);
-                }
+                Resources.BuildPrefab("car_" + id, root => Build(root, id));
+                Resources.BuildPrefab("garage_" + id, GarageModel);
             }
             // The catalogue names the prefabs, so it is read once they all exist.
             foreach (var id in CarIds)

@@ -107,17 +107,18 @@ namespace Host
         static void Click(GameObject target)
         {
             var toggle = target.GetComponent<Toggle>();
+            var button = target.GetComponent<Button>();
             if (toggle)
             {
                 toggle.isOn = !toggle.isOn;
             }
-            else if (!target.GetComponent<Button>())
+            else if (!button)
             {
                 throw new ArgumentException(target.name + " is not a button or toggle");
             }
-            else if (target.GetComponent<Button>().interactable)
+            else if (button.interactable)
             {
-                target.GetComponent<Button>().onClick.Invoke();
+                button.onClick.Invoke();
             }
         }
 
