@@ -312,9 +312,11 @@ public class AdsManagerV2 : MonoBehaviour {
 
     /// <summary>
     /// The callback joins the static onRewardWatched event. RewardUser removes it after the first
-    /// reward, and it is removed at once when nothing could be shown.
+    /// reward, it is removed at once when nothing could be shown, and a later request removes one
+    /// whose ad was not watched to the end.
     /// </summary>
     public bool ShowRewardedVideoWithCallback(AdsType ad = AdsType.USE_ORDER, AdsDelegate success = null) {
+        onRewardWatched -= tempRewardWatchedDelegate;
         tempRewardWatchedDelegate = success;
         onRewardWatched += tempRewardWatchedDelegate;
         var result = ShowRewardedVideo(ad);
@@ -353,6 +355,7 @@ public class AdsManagerV2 : MonoBehaviour {
     }
 
     private bool ShowOrderedRewardAds() {
+        int index = currentAdTypeIndex;
         switch (CurrentAdType) {
             case AdsType.AdColony:
                 if (!ShowRewardedVideo(AdsType.AdColony)
@@ -377,9 +380,11 @@ public class AdsManagerV2 : MonoBehaviour {
                 break;
         }
 
-        // This advances the rotation even for the networks whose rewarded branch leaves the timer
-        // alone.
-        NextAdType();
+        // This advances the rotation for the networks whose rewarded branch leaves the timer alone;
+        // the AdColony branch has already advanced it.
+        if (currentAdTypeIndex == index) {
+            NextAdType();
+        }
         return true;
     }
 
@@ -525,10 +530,11 @@ public class AdsManagerV2 : MonoBehaviour {
         return managerObject.AddComponent<AdsManagerV2>();
     }
 
-    public void Initialize(bool gdprRequired = false) {
+    public void Initialize(bool gdprConsent = false) {
         AppOptions appOptions = new AppOptions();
-        appOptions.GdprRequired = gdprRequired;
-        appOptions.GdprConsentString = "1";
+        // Every player is asked for consent, so it is required for all.
+        appOptions.GdprRequired = true;
+        appOptions.GdprConsentString = gdprConsent ? "1" : "0";
         appOptions.AdOrientation = AdOrientationType.AdColonyOrientationLandscape;
         // Both AdColony zones are registered here. Their first ads are requested in
         // OnConfigurationCompleted.
@@ -538,7 +544,7 @@ public class AdsManagerV2 : MonoBehaviour {
         // metadata is set before Initialize so that it is in place when setup runs.
         if (!Settings.useCurrentUnityProject && !Advertisement.isInitialized) {
             var gdprMetaData = new MetaData("gdpr");
-            gdprMetaData.Set("consent", gdprRequired ? "true" : "false");
+            gdprMetaData.Set("consent", gdprConsent ? "true" : "false");
             Advertisement.SetMetaData(gdprMetaData);
             Advertisement.Initialize(Settings.unityAdsProjectId, Settings.unityAdsTestMode);
         }

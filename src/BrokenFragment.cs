@@ -14,6 +14,8 @@ public class BrokenFragment : MonoBehaviour
 	private Vector3 originPos = Vector3.zero;
 	private Vector3 originEulers = Vector3.zero;
 
+	private float enabledFixedTime;
+
 	private void Awake()
 	{
 		originPos = transform.position;
@@ -26,6 +28,7 @@ public class BrokenFragment : MonoBehaviour
 		// or is disabled.
 		rig = gameObject.AddComponent<Rigidbody>();
 		rig.mass = 0.1f;
+		enabledFixedTime = Time.fixedTime;
 		StartCoroutine(LifeTimeCoroutine(30));
 	}
 
@@ -41,8 +44,8 @@ public class BrokenFragment : MonoBehaviour
 	private void Update()
 	{
 		// Once the fragment has nearly stopped, physics is dropped and a shorter randomised timer
-		// replaces the first one.
-		if (rig != null && rig.velocity.magnitude < 0.01f) {
+		// replaces the first one. Until a physics step has run, the new body has no velocity yet.
+		if (rig != null && Time.fixedTime > enabledFixedTime && rig.velocity.magnitude < 0.01f) {
 			Destroy(rig);
 			StopAllCoroutines();
 			// The float overload of Random.Range is used, so the lifetime is 10 + (-10..10)/3,

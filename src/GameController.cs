@@ -106,8 +106,9 @@ public class GameController : MonoBehaviour {
 }
 
   void GlobalEvents_onWorldItemPickedUp(WorldPickupItem arg) {
-    // The siren swap needs both parts; a car without either ignores the pickup.
-    if (arg is PoliceBlinkerPickup && CurrentCar.siren != null && CurrentCar.horn != null) {
+    // The siren swap needs both parts; a car without either, or whose horn already plays the
+    // siren, ignores the pickup.
+    if (arg is PoliceBlinkerPickup && CurrentCar.siren != null && CurrentCar.horn != null && CurrentCar.horn.source.clip != CurrentCar.siren.hornClip) {
       AudioClip prevClip = CurrentCar.horn.source.clip;
 
       CurrentCar.siren.gameObject.SetActive(true);

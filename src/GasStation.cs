@@ -46,9 +46,9 @@ public class GasStation : MonoBehaviour {
 
     // Up to the 0.98 that counts as full: a running engine keeps the clamped fuel just under 1.
     while (currentCarGasoline && currentCarGasoline.gasoline < 0.98f) {
-      // Adds REFUEL_UPDATE_TIME * refuelSpeed every 0.3 s, so 0.3 per step at speed 1; four steps
-      // go from 0 to 1.2, past 1.
-      currentCarGasoline.gasoline += REFUEL_UPDATE_TIME * refuelSpeed;
+      // Adds REFUEL_UPDATE_TIME * refuelSpeed every 0.3 s, so 0.3 per step at speed 1, up to a
+      // full tank of 1.
+      currentCarGasoline.gasoline = Mathf.Min(1f, currentCarGasoline.gasoline + REFUEL_UPDATE_TIME * refuelSpeed);
       yield return new WaitForSeconds(REFUEL_UPDATE_TIME);
     }
 

@@ -19,10 +19,10 @@ public class NativeShare : MonoBehaviour
 	public void Share(string shareText)
 	{
 		// `CaptureScreenshot` with a bare file name writes under `persistentDataPath` on Android,
-		// so this path points at that file.
+		// so this path points at that file. It is written at the end of the frame, so the share
+		// starts after that.
 		string text = Application.persistentDataPath + "/" + "screenshot.png";
-		ScreenCapture.CaptureScreenshot("screenshot.png");
-		Share(shareText, text, AdsSettingsV2.Instance.AppMarketURL, Application.productName, chooserTitle);
+		StartCoroutine(MakeScreenShot("screenshot.png", () => Share(shareText, text, AdsSettingsV2.Instance.AppMarketURL, Application.productName, chooserTitle)));
 	}
 
 	/// <summary>

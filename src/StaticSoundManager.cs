@@ -22,6 +22,8 @@ public class StaticSoundManager : MonoBehaviour
 
 	private int currentSoundIndex;
 
+	private bool stopped;
+
 	public static StaticSoundManager Instance => instance;
 
 	[HideInInspector]
@@ -92,9 +94,9 @@ public class StaticSoundManager : MonoBehaviour
 
 	private void Update()
 	{
-		// Anything that leaves the source not playing, including `Stop` and `Pause`, advances the
-		// track on the next frame.
-		if (!Audio.isPlaying && Audio.clip != null)
+		// A track that ends advances to the next on the next frame; `Stop` and `Pause` hold it until
+		// a play.
+		if (!stopped && !Audio.isPlaying && Audio.clip != null)
 		{
 			PlayNext();
 		}
@@ -106,6 +108,7 @@ public class StaticSoundManager : MonoBehaviour
 		if (currentSoundIndex != -1 && currentSoundIndex < musicLoop.Length)
 		{
 			Audio.clip = musicLoop[currentSoundIndex];
+			stopped = false;
 			Audio.Play();
 		}
 	}
@@ -120,16 +123,19 @@ public class StaticSoundManager : MonoBehaviour
 
 	public void Stop()
 	{
+		stopped = true;
 		Audio.Stop();
 	}
 
 	public void Pause()
 	{
+		stopped = true;
 		Audio.Pause();
 	}
 
 	public void Play()
 	{
+		stopped = false;
 		Audio.Play();
 	}
 }

@@ -139,14 +139,14 @@ namespace Tests
             var shown = Do("show");
             Assert.Contains("button accept_policy", shown);
             Assert.Contains("button accept_consent", shown);
-            Assert.False(AdColony.Ads.Options.GdprRequired);
+            Assert.Equal((true, "0"), (AdColony.Ads.Options.GdprRequired, AdColony.Ads.Options.GdprConsentString));
             Assert.Equal("false", Advertisement.GetMetaData("gdpr").Get("consent"));
             Do("click accept_policy", "click accept_consent");
             Restart();
             shown = Do("show");
             Assert.DoesNotContain("accept_policy", shown);
             Assert.DoesNotContain("accept_consent", shown);
-            Assert.True(AdColony.Ads.Options.GdprRequired);
+            Assert.Equal((true, "1"), (AdColony.Ads.Options.GdprRequired, AdColony.Ads.Options.GdprConsentString));
             Assert.Equal("true", Advertisement.GetMetaData("gdpr").Get("consent"));
         }
 

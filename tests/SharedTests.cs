@@ -4,6 +4,7 @@ using System.Linq;
 using GooglePlayGames;
 using Host;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 namespace Tests
@@ -80,9 +81,13 @@ namespace Tests
         }
 
         [Fact]
-        public void RewardCallback_FiresForOneRewardOnly_AndIsDroppedWhenNothingShows()
+        public void RewardCallback_FiresForOneRewardOnly_AndIsDroppedWhenNothingShowsOrTheAdIsSkipped()
         {
             var ads = Ads();
+            Advertisement.StandInResult = ShowResult.Skipped;
+            Assert.True(ads.ShowRewardedVideoWithCallback(AdsType.UnityAds, Count));
+            ads.ShowRewardedVideoWithCallback(AdsType.AdColony, null);
+            Assert.Equal(0, calls);
             ads.ShowRewardedVideoWithCallback(AdsType.AdColony, Count);
             ads.ShowRewardedVideo(AdsType.AdColony);
             Assert.Equal(1, calls);
@@ -90,7 +95,7 @@ namespace Tests
             Assert.False(ads.ShowRewardedVideoWithCallback(AdsType.UnityAds, Count));
             Assert.True(ads.ShowRewardedVideo(AdsType.Chartboost));
             Assert.Equal(1, calls);
-            Assert.Equal(3, Lines("On reward granted True") + Lines("show rewarded video Default"));
+            Assert.Equal(4, Lines("On reward granted True") + Lines("show rewarded video Default"));
         }
 
         [Fact]
@@ -198,11 +203,10 @@ namespace Tests
             var music = Assert.Single(Object.FindObjectsOfType<StaticSoundManager>());
             Assert.Equal(("garage_theme", true), (music.Audio.clip.name, music.Audio.isPlaying));
             music.Stop();
-            Do("wait 0");
-            string second = music.Audio.clip.name;
-            music.Stop();
-            Do("wait 0");
-            Assert.Equal(("garage_theme_2", "garage_theme"), (second, music.Audio.clip.name));
+            Do("wait 1");
+            Assert.False(music.Audio.isPlaying);
+            music.Play();
+            Assert.Equal(("garage_theme", true), (music.Audio.clip.name, music.Audio.isPlaying));
             var copy = Newcomer("town_theme", false);
             Assert.Equal(("town_theme", true, music), (music.Audio.clip.name, music.Audio.isPlaying, StaticSoundManager.Instance));
             Assert.False(copy);
@@ -283,6 +287,7 @@ namespace Tests
             Do("click pause", "click share");
             string shot = Path.Combine(Application.persistentDataPath, "screenshot.png");
             Assert.True(File.Exists(shot));
+            Assert.True(Log.IndexOf("ScreenCapture " + shot) < Log.FindIndex(l => l.EndsWith("startActivity(android.content.Intent)")));
             Assert.Contains("AndroidJavaClass android.net.Uri.parse(file://" + shot + ")", Log);
             Assert.Contains($"AndroidJavaObject android.content.Intent.putExtra(android.intent.extra.TEXT, Download now! Mobile game {Game.ProductName}\nmarket://details?id=com.example.cargame)", Log);
             Assert.Equal("AndroidJavaObject currentActivity.startActivity(android.content.Intent)", Log.Last(l => l.StartsWith("Android")));

@@ -237,6 +237,8 @@ namespace Tests
             var barrel = Find<Brokable>("barrel");
             var fragments = Find("barrel_fragments").GetComponentsInChildren<BrokenFragment>(true);
             barrel.Hit(null, null);
+            EngineLoop.Step(0.01f);
+            Assert.All(fragments, f => Assert.NotNull(f.GetComponent<Rigidbody>()));
             Assert.False(barrel.gameObject.activeSelf);
             Assert.All(fragments, f => Assert.True(f.gameObject.activeSelf));
             Assert.Contains("Audio: barrel_sound plays barrel_break once", Log);

@@ -20,7 +20,7 @@ namespace UnityEngine
         internal static bool inFrame;
 
         // One frame of the given length: Starts, fixed steps (FixedUpdate, WaitForFixedUpdate, triggers),
-        // Update, coroutines, Invokes, LateUpdate, OnGUI, WaitForEndOfFrame, scene loads and their Starts, destroys.
+        // Update, coroutines, Invokes, LateUpdate, OnGUI, screenshots, WaitForEndOfFrame, scene loads and their Starts, destroys.
         public static void Step(float seconds)
         {
             inFrame = true;
@@ -42,6 +42,7 @@ namespace UnityEngine
                 Coroutine.RunInvokes();
                 Each("LateUpdate");
                 Each("OnGUI");
+                ScreenCapture.EndOfFrame();
                 Coroutine.Resume(Coroutine.Phase.EndOfFrame);
                 SceneManager.EndOfFrame();
                 // A scene loaded at the end of this frame starts before it is seen, as in Unity.

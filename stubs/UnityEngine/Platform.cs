@@ -1,5 +1,6 @@
 // Stand-in for Unity's platform services: quality levels, the on-screen keyboard, the social sign-in, screenshots and Android's Java bridge (a device stand-in that logs each call).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine.SocialPlatforms;
@@ -53,11 +54,22 @@ namespace UnityEngine
         // A blank 1x1 PNG stands in for the screen.
         const string BlankPng = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGNgAAIAAAUAAXpeqz8AAAAASUVORK5CYII=";
 
+        static readonly List<string> pending = new List<string>();
+
+        // As in Unity, the file is written at the end of the frame.
         public static void CaptureScreenshot(string filename)
         {
-            string path = Path.Combine(Application.persistentDataPath, filename);
-            File.WriteAllBytes(path, Convert.FromBase64String(BlankPng));
-            Debug.Log("ScreenCapture " + path);
+            pending.Add(Path.Combine(Application.persistentDataPath, filename));
+        }
+
+        internal static void EndOfFrame()
+        {
+            foreach (string path in pending)
+            {
+                File.WriteAllBytes(path, Convert.FromBase64String(BlankPng));
+                Debug.Log("ScreenCapture " + path);
+            }
+            pending.Clear();
         }
     }
 

@@ -14,6 +14,7 @@ namespace UnityEngine
         // Inside FixedUpdate Unity reports the fixed step.
         public static float deltaTime => inFixed ? fixedDeltaTime : delta;
         public static float unscaledDeltaTime => unscaledDelta;
+        public static float fixedTime => (float)fixedNow;
         public static float realtimeSinceStartup => (float)unscaledNow;
         public static float timeSinceLevelLoad => (float)(now - levelLoaded);
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads (not rebuilt): ready once initialized (unless a test set no fill); each ad plays to its end at once.
+// Stand-in for Unity Ads (not rebuilt): ready once initialized (unless a test set no fill); each ad plays to its end at once (unless a test set a skip).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,6 +45,8 @@ namespace UnityEngine.Advertisements
         public static bool isInitialized { get; private set; }
         // Stand-in only, for tests: while set, the network has no ad ready.
         public static bool StandInNoFill;
+        // Stand-in only, for tests: how each ad ends (Skipped as if the player skipped it).
+        public static ShowResult StandInResult = ShowResult.Finished;
 
         public static void Initialize(string gameId, bool testMode)
         {
@@ -70,7 +72,7 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId, ShowOptions options)
         {
             Debug.Log("Unity Ads: showing " + placementId);
-            options?.resultCallback?.Invoke(ShowResult.Finished);
+            options?.resultCallback?.Invoke(StandInResult);
         }
 
         public static void SetMetaData(MetaData data)
@@ -90,6 +92,7 @@ namespace UnityEngine.Advertisements
         {
             isInitialized = false;
             StandInNoFill = false;
+            StandInResult = ShowResult.Finished;
             metaData.Clear();
         }
     }
