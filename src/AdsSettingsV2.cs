@@ -91,7 +91,7 @@ public class AdsSettingsV2 : ScriptableObject
         {
             // The key is the hash text of "ads_enabled", so a stored choice is found only while
             // that hash stays the same. Defaults to 1, so ads stay on until set off.
-            return PlayerPrefs.GetInt("ads_enabled".GetHashCode().ToString(), 1) == 1 && true;
+            return PlayerPrefs.GetInt("ads_enabled".GetHashCode().ToString(), 1) == 1;
         }
         set
         {

@@ -49,7 +49,7 @@ public class Brokable : MonoBehaviour, Hittable
 			return;
 		}
 		IsBroken = true;
-		if ((bool)audio) {
+		if (audio) {
 			// The shared audio source is moved to the prop first, so the sound plays where the
 			// break happened.
 			audio.transform.position = transform.position;

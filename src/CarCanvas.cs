@@ -48,7 +48,7 @@ public class CarCanvas : MonoBehaviour
 	{
 		// `GameController` must be in the scene at `Awake`. Every handler dereferences it.
 		gameController = Object.FindObjectOfType<GameController>();
-		if ((bool)sirenButton)
+		if (sirenButton)
 		{
 			// `includeInactive` finds the toggle even while the siren button is hidden.
 			sirenToggle = sirenButton.GetComponentInChildren<Toggle>(includeInactive: true);
@@ -77,14 +77,14 @@ public class CarCanvas : MonoBehaviour
 			lightsToggle.isOn = gameController.CurrentCar.controller.highBeamHeadLightsOn;
 			AnyDoorOpened = IsAnyDoorOpened();
 			isSirenActive = IsSirenActive();
-			if ((bool)sirenToggle)
+			if (sirenToggle)
 			{
 				// The toggle mirrors the siren's `Active` flag, which is separate from its
 				// visibility.
 				sirenToggle.isOn = gameController.CurrentCar.siren != null && gameController.CurrentCar.siren.Active;
 			}
 			UpdateOpenedDoorIndicator();
-			if ((bool)sirenButton)
+			if (sirenButton)
 			{
 				sirenButton.SetVisible(isSirenActive);
 			}
@@ -139,7 +139,7 @@ public class CarCanvas : MonoBehaviour
 
 	public void OnDrag(BaseEventData data)
 	{
-		if ((bool)camera)
+		if (camera)
 		{
 			camera.OnDrag(data);
 		}
@@ -153,7 +153,7 @@ public class CarCanvas : MonoBehaviour
 		// The exit button shows only while the front-left door is open.
 		bool flag = gameController.CurrentCar.behaviour != null && gameController.CurrentCar.controller != null && gameController.CurrentCar.behaviour.IsCarPartOpened(CarPartType.DOOR_FL);
 		// Compares first so `SetActive` is not called on every pass.
-		if ((bool)carExitButton && carExitButton.isActiveAndEnabled != flag)
+		if (carExitButton && carExitButton.isActiveAndEnabled != flag)
 		{
 			carExitButton.gameObject.SetActive(flag);
 		}
@@ -161,7 +161,7 @@ public class CarCanvas : MonoBehaviour
 		if (isSirenActive != IsSirenActive())
 		{
 			isSirenActive = IsSirenActive();
-			if ((bool)sirenButton)
+			if (sirenButton)
 			{
 				sirenButton.SetVisible(isSirenActive);
 				sirenToggle.isOn = gameController.CurrentCar.siren != null && gameController.CurrentCar.siren.Active;
@@ -170,7 +170,7 @@ public class CarCanvas : MonoBehaviour
 		speedText.text = ((int)gameController.CurrentCar.controller.speed).ToString();
 		// Truncated and zero-padded to six digits. 1234.7 shows "001234". Without an odometer it
 		// shows "000000".
-		odometerText.text = $"{((!(odometer != null)) ? 0 : ((int)odometer.PassedDistance)):000000}";
+		odometerText.text = $"{(odometer != null ? (int)odometer.PassedDistance : 0):000000}";
 	}
 
 	private bool IsAnyDoorOpened()

@@ -84,8 +84,7 @@ public class CarState
 
 	GameObject InstantiateModel (GameObject original, Vector3 position, Quaternion rotation, Transform parent = null)
 	{
-		GameObject clone;
-		clone = GameObject.Instantiate (original, position, rotation);
+		GameObject clone = GameObject.Instantiate (original, position, rotation);
 		// worldPositionStays keeps the given world position and rotation after parenting.
 		clone.transform.SetParent (parent, true);
 

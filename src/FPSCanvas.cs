@@ -26,7 +26,7 @@ public class FPSCanvas : MonoBehaviour
 
 	public void OnDrag(BaseEventData data)
 	{
-		if ((bool)fpsInput)
+		if (fpsInput)
 		{
 			fpsInput.OnDrag(data);
 		}
@@ -34,7 +34,7 @@ public class FPSCanvas : MonoBehaviour
 
 	public void OnMove(Vector3 direction)
 	{
-		if ((bool)fpsInput)
+		if (fpsInput)
 		{
 			fpsInput.OnMove(direction);
 		}
@@ -43,7 +43,7 @@ public class FPSCanvas : MonoBehaviour
 	public void OnEnterCarButtonPressed()
 	{
 		// Enters only a nearby car with no player already inside.
-		if ((bool)player.CarNear && !player.CarNear.isPlayerIn)
+		if (player.CarNear && !player.CarNear.isPlayerIn)
 		{
 			GlobalEvents.OnPlayerInCarStateChanged(isPlayerIn: true, player.CarNear);
 		}
@@ -54,7 +54,7 @@ public class FPSCanvas : MonoBehaviour
 		// Shown near an empty car with its front-left door open, matching the exit rule in
 		// `CarCanvas`.
 		bool flag = player.CarNear != null && player.CarBehaviourNear != null && !player.CarNear.isPlayerIn && player.CarBehaviourNear.IsCarPartOpened(CarPartType.DOOR_FL);
-		if ((bool)carEnterButton && carEnterButton.isActiveAndEnabled != flag)
+		if (carEnterButton && carEnterButton.isActiveAndEnabled != flag)
 		{
 			carEnterButton.gameObject.SetActive(flag);
 		}

@@ -69,7 +69,7 @@ public class MouseOrbitImproved : MonoBehaviour
         // from euler y.
         initialAngles = transform.eulerAngles;
         Reset();
-        if ((bool)GetComponent<Rigidbody>())
+        if (GetComponent<Rigidbody>())
         {
             GetComponent<Rigidbody>().freezeRotation = true;
         }
@@ -128,8 +128,7 @@ public class MouseOrbitImproved : MonoBehaviour
         y = Mathf.Lerp(y, targetY, Time.deltaTime * 10f);
         Quaternion rotation = Quaternion.Euler(y, x, 0f);
         // The camera sits on the rotated -Z axis, `distance` units from the target.
-        Vector3 vector = new Vector3(0f, 0f, 0f - distance);
-        Vector3 position = rotation * vector + target.position;
+        Vector3 position = rotation * new Vector3(0f, 0f, -distance) + target.position;
         // `offsetRotation` is added in euler space after the orbit rotation.
         transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(rotation.eulerAngles + offsetRotation), Time.deltaTime * 10f);
         transform.position = Vector3.Lerp(transform.position, position, Time.deltaTime * 10f);

@@ -66,7 +66,7 @@ public class PlayerMoney : MonoBehaviour
 		source = GetComponent<AudioSource>();
 		if (withSound && !source)
 		{
-			source = base.gameObject.AddComponent<AudioSource>();
+			source = gameObject.AddComponent<AudioSource>();
 			source.playOnAwake = false;
 		}
 		LoadMoney();

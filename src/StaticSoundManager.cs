@@ -47,14 +47,14 @@ public class StaticSoundManager : MonoBehaviour
 				Instance.playOnAwake = playOnAwake;
 				Instance.Reset();
 			}
-			Object.Destroy(base.gameObject);
+			Object.Destroy(gameObject);
 			return;
 		}
 		instance = this;
-		Object.DontDestroyOnLoad(base.gameObject);
+		Object.DontDestroyOnLoad(gameObject);
 		// Acts only when a clip is preassigned on the AudioSource. `stopSound` takes priority over
 		// playing.
-		if ((bool)Instance && (bool)Audio && (bool)Audio.clip)
+		if (Instance && Audio && Audio.clip)
 		{
 			Instance.Audio.volume = Audio.volume;
 			if (stopSound)
@@ -70,11 +70,9 @@ public class StaticSoundManager : MonoBehaviour
 
 	private void Start()
 	{
-		AudioSource audio = Audio;
 		// Sets `loop` and all three bypass flags to true in one chain.
-		bool loop = (Audio.bypassReverbZones = (Audio.bypassListenerEffects = (Audio.bypassEffects = true)));
-		audio.loop = loop;
-		if (!(Audio.clip == null) || musicLoop.Length != 0)
+		Audio.loop = Audio.bypassReverbZones = Audio.bypassListenerEffects = Audio.bypassEffects = true;
+		if (Audio.clip != null || musicLoop.Length != 0)
 		{
 			if (playOnAwake && !stopSound)
 			{
@@ -117,7 +115,7 @@ public class StaticSoundManager : MonoBehaviour
 	{
 		// With 3 clips, index 2 wraps to 0. An empty playlist gives -1, which `PlayCurrent`
 		// ignores.
-		currentSoundIndex = ((musicLoop.Length > 0) ? ((currentSoundIndex + 1) % musicLoop.Length) : (-1));
+		currentSoundIndex = musicLoop.Length > 0 ? (currentSoundIndex + 1) % musicLoop.Length : -1;
 		PlayCurrent();
 	}
 

@@ -22,6 +22,6 @@ public class TimedObjectDisabler : MonoBehaviour
 	private IEnumerator DisableAt(float delay)
 	{
 		yield return new WaitForSeconds(delay);
-		base.gameObject.SetActive(value: false);
+		gameObject.SetActive(false);
 	}
 }

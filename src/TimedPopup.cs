@@ -38,7 +38,7 @@ public class TimedPopup : MonoBehaviour
 	/// </summary>
 	protected virtual void OnPopupHide()
 	{
-		base.gameObject.SetActive(value: false);
+		gameObject.SetActive(false);
 	}
 
 	protected IEnumerator ProcessPopup()

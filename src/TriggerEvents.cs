@@ -27,7 +27,7 @@ public class TriggerEvents : MonoBehaviour
 			enter.Invoke();
 			if (logCollisions)
 			{
-				Debug.LogFormat("ENTER. self: {0} collision {1}", base.gameObject.name, c.gameObject.name);
+				Debug.LogFormat("ENTER. self: {0} collision {1}", gameObject.name, c.gameObject.name);
 			}
 		}
 	}
@@ -40,7 +40,7 @@ public class TriggerEvents : MonoBehaviour
 			stay.Invoke();
 			if (logCollisions)
 			{
-				Debug.LogFormat("STAY. self: {0} collision {1}", base.gameObject.name, c.gameObject.name);
+				Debug.LogFormat("STAY. self: {0} collision {1}", gameObject.name, c.gameObject.name);
 			}
 		}
 	}
@@ -52,7 +52,7 @@ public class TriggerEvents : MonoBehaviour
 			exit.Invoke();
 			if (logCollisions)
 			{
-				Debug.LogFormat("EXIT. self: {0} collision {1}", base.gameObject.name, c.gameObject.name);
+				Debug.LogFormat("EXIT. self: {0} collision {1}", gameObject.name, c.gameObject.name);
 			}
 		}
 	}

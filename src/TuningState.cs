@@ -41,9 +41,7 @@ public class TuningState
 	public static TuningState Create (string json)
 	{
 		try {
-			TuningState newInstance = (TuningState)JsonUtility.FromJson (json, typeof (TuningState));
-
-			return newInstance;
+			return JsonUtility.FromJson<TuningState> (json);
 		} catch {
 			return new TuningState ();
 		}

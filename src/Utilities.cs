@@ -30,6 +30,6 @@ public class Utilities
     public static T GetOrCreateScriptableAsset<T>(string path) where T : ScriptableObject
     {
         Debug.LogError("Function Utilities.GetOrCreateScriptableAsset<T>(string path) available only in editor");
-        return (T)null;
+        return null;
     }
 }
