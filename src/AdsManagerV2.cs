@@ -99,17 +99,17 @@ public class AdsManagerV2 : MonoBehaviour {
 
         // The zone ID decides which slot the ad fills. A zone equal to both configured zones fills
         // both slots.
-        Ads.OnRequestInterstitial += (ad_) =>
+        Ads.OnRequestInterstitial += (ad) =>
         {
-            Log(string.Format("[AdColony] On request {0}", ad_.ZoneId));
-            if (string.Equals(ad_.ZoneId, adcolonyConfig.zone))
+            Log(string.Format("[AdColony] On request {0}", ad.ZoneId));
+            if (string.Equals(ad.ZoneId, adcolonyConfig.zone))
             {
-                AdColonyAd = ad_;
+                AdColonyAd = ad;
             }
 
-            if (string.Equals(ad_.ZoneId, adcolonyConfig.zoneV4VC))
+            if (string.Equals(ad.ZoneId, adcolonyConfig.zoneV4VC))
             {
-                AdColonyRewardAd = ad_;
+                AdColonyRewardAd = ad;
             }
         };
 
@@ -128,36 +128,36 @@ public class AdsManagerV2 : MonoBehaviour {
         };
         // A closed or expiring ad cannot be shown again, so its slot is cleared and the same zone
         // is requested anew.
-        Ads.OnClosed += (ad_) =>
+        Ads.OnClosed += (ad) =>
         {
-            Log(string.Format("[AdColony] On closed {0}", ad_.ZoneId));
-            if (string.Equals(ad_.ZoneId, adcolonyConfig.zone))
+            Log(string.Format("[AdColony] On closed {0}", ad.ZoneId));
+            if (string.Equals(ad.ZoneId, adcolonyConfig.zone))
             {
                 AdColonyAd = null;
             }
 
-            if (string.Equals(ad_.ZoneId, adcolonyConfig.zoneV4VC))
+            if (string.Equals(ad.ZoneId, adcolonyConfig.zoneV4VC))
             {
                 AdColonyRewardAd = null;
             }
 
-            Ads.RequestInterstitialAd(ad_.ZoneId, null);
+            Ads.RequestInterstitialAd(ad.ZoneId, null);
         };
 
-        Ads.OnExpiring += (ad_) =>
+        Ads.OnExpiring += (ad) =>
         {
-            Log(string.Format("[AdColony] On expiring {0}", ad_.ZoneId));
-            if (string.Equals(ad_.ZoneId, adcolonyConfig.zone))
+            Log(string.Format("[AdColony] On expiring {0}", ad.ZoneId));
+            if (string.Equals(ad.ZoneId, adcolonyConfig.zone))
             {
                 AdColonyAd = null;
             }
 
-            if (string.Equals(ad_.ZoneId, adcolonyConfig.zoneV4VC))
+            if (string.Equals(ad.ZoneId, adcolonyConfig.zoneV4VC))
             {
                 AdColonyRewardAd = null;
             }
 
-            Ads.RequestInterstitialAd(ad_.ZoneId, null);
+            Ads.RequestInterstitialAd(ad.ZoneId, null);
         };
 
         // Only a granted reward re-requests here, and a failed grant raises no event.

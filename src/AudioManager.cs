@@ -46,8 +46,8 @@ public class AudioManager : MonoBehaviour
 		onPlayerInCar.Invoke(mode == RCC_Camera.CameraMode.FPS);
 	}
 
-	private void GlobalEvents_onPlayerInCarStateChanged(bool arg1, RCC_EnterExitCar arg2)
+	private void GlobalEvents_onPlayerInCarStateChanged(bool isPlayerIn, RCC_EnterExitCar car)
 	{
-		onPlayerInCar.Invoke(arg1 && carCamera.cameraMode == RCC_Camera.CameraMode.FPS);
+		onPlayerInCar.Invoke(isPlayerIn && carCamera.cameraMode == RCC_Camera.CameraMode.FPS);
 	}
 }

@@ -103,12 +103,12 @@ public class CarCanvas : MonoBehaviour
 		GlobalEvents.onPlayerInCarStateChanged -= GlobalEvents_onPlayerInCarStateChanged;
 	}
 
-	private void GlobalEvents_onPlayerInCarStateChanged(bool arg1, RCC_EnterExitCar arg2)
+	private void GlobalEvents_onPlayerInCarStateChanged(bool isPlayerIn, RCC_EnterExitCar car)
 	{
-		if (arg1 && arg2 != null)
+		if (isPlayerIn && car != null)
 		{
 			// Entering a car repoints the odometer. Leaving keeps the previous one.
-			odometer = arg2.GetComponent<Odometer>();
+			odometer = car.GetComponent<Odometer>();
 		}
 	}
 
@@ -151,11 +151,11 @@ public class CarCanvas : MonoBehaviour
 	private void OnGUI()
 	{
 		// The exit button shows only while the front-left door is open.
-		bool flag = gameController.CurrentCar.behaviour != null && gameController.CurrentCar.controller != null && gameController.CurrentCar.behaviour.IsCarPartOpened(CarPartType.DOOR_FL);
+		bool showExitButton = gameController.CurrentCar.behaviour != null && gameController.CurrentCar.controller != null && gameController.CurrentCar.behaviour.IsCarPartOpened(CarPartType.DOOR_FL);
 		// Compares first so `SetActive` is not called on every pass.
-		if (carExitButton && carExitButton.isActiveAndEnabled != flag)
+		if (carExitButton && carExitButton.isActiveAndEnabled != showExitButton)
 		{
-			carExitButton.gameObject.SetActive(flag);
+			carExitButton.gameObject.SetActive(showExitButton);
 		}
 		// Siren visibility is polled, and the UI updates only when the active state flips.
 		if (isSirenActive != IsSirenActive())

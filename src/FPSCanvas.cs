@@ -53,10 +53,10 @@ public class FPSCanvas : MonoBehaviour
 	{
 		// Shown near an empty car with its front-left door open, matching the exit rule in
 		// `CarCanvas`.
-		bool flag = player.CarNear != null && player.CarBehaviourNear != null && !player.CarNear.isPlayerIn && player.CarBehaviourNear.IsCarPartOpened(CarPartType.DOOR_FL);
-		if (carEnterButton && carEnterButton.isActiveAndEnabled != flag)
+		bool showEnterButton = player.CarNear != null && player.CarBehaviourNear != null && !player.CarNear.isPlayerIn && player.CarBehaviourNear.IsCarPartOpened(CarPartType.DOOR_FL);
+		if (carEnterButton && carEnterButton.isActiveAndEnabled != showEnterButton)
 		{
-			carEnterButton.gameObject.SetActive(flag);
+			carEnterButton.gameObject.SetActive(showEnterButton);
 		}
 	}
 }

@@ -105,10 +105,10 @@ public class GameController : MonoBehaviour {
     GlobalEvents.onWorldItemPickedUp -= GlobalEvents_onWorldItemPickedUp;
 }
 
-  void GlobalEvents_onWorldItemPickedUp(WorldPickupItem arg) {
+  void GlobalEvents_onWorldItemPickedUp(WorldPickupItem item) {
     // The siren swap needs both parts; a car without either, or whose horn already plays the
     // siren, ignores the pickup.
-    if (arg is PoliceBlinkerPickup && CurrentCar.siren != null && CurrentCar.horn != null && CurrentCar.horn.source.clip != CurrentCar.siren.hornClip) {
+    if (item is PoliceBlinkerPickup && CurrentCar.siren != null && CurrentCar.horn != null && CurrentCar.horn.source.clip != CurrentCar.siren.hornClip) {
       AudioClip prevClip = CurrentCar.horn.source.clip;
 
       CurrentCar.siren.gameObject.SetActive(true);
@@ -134,15 +134,15 @@ public class GameController : MonoBehaviour {
     SceneLoader.LoadScene(SceneManager.GetActiveScene().buildIndex, true, true, LoadSceneMode.Single);
   }
 
-  void GlobalEvents_onIntentToSwitchScene(int arg) {
-    SceneLoader.LoadScene(arg, true, true, LoadSceneMode.Single);
+  void GlobalEvents_onIntentToSwitchScene(int buildIndex) {
+    SceneLoader.LoadScene(buildIndex, true, true, LoadSceneMode.Single);
   }
 
   /// <summary>
-  /// arg true asks to enter; otherwise a car the player is in is exited.
+  /// isPlayerIn true asks to enter; otherwise a car the player is in is exited.
   /// </summary>
-  void GlobalEvents_onPlayerInCarStateChanged(bool arg, RCC_EnterExitCar car) {
-    if (arg && !car.isPlayerIn) {
+  void GlobalEvents_onPlayerInCarStateChanged(bool isPlayerIn, RCC_EnterExitCar car) {
+    if (isPlayerIn && !car.isPlayerIn) {
       car.Enter(player.gameObject);
 
       // The gas UI follows the Gasoline component on the car or a parent of it.
@@ -166,15 +166,15 @@ public class GameController : MonoBehaviour {
 
     // The car canvas shows only when the request was to enter and the car reports the player
     // inside.
-    fpsCanvas.gameObject.SetActive(!(car.isPlayerIn && arg));
-    carCanvas.gameObject.SetActive(car.isPlayerIn && arg);
+    fpsCanvas.gameObject.SetActive(!(car.isPlayerIn && isPlayerIn));
+    carCanvas.gameObject.SetActive(car.isPlayerIn && isPlayerIn);
 
     foreach (InteractiveMap map in maps)
       map.target = car.isPlayerIn ? car.transform : fpsInput.FPSmotor.FPSmain;
 
     // The requested state is stored even if Enter or Exit did not change the car.
-    IsPlayerInCar = arg;
-    PlayerInCarSaved = arg;
+    IsPlayerInCar = isPlayerIn;
+    PlayerInCarSaved = isPlayerIn;
   }
 
   void GlobalEvents_onCarHorn(RCC_CarControllerV3 car) {

@@ -21,8 +21,8 @@ public class NativeShare : MonoBehaviour
 		// `CaptureScreenshot` with a bare file name writes under `persistentDataPath` on Android,
 		// so this path points at that file. It is written at the end of the frame, so the share
 		// starts after that.
-		string text = Application.persistentDataPath + "/" + "screenshot.png";
-		StartCoroutine(MakeScreenShot("screenshot.png", () => Share(shareText, text, AdsSettingsV2.Instance.AppMarketURL, Application.productName, chooserTitle)));
+		string imagePath = Application.persistentDataPath + "/" + SCREENSHOT_FILE_NAME;
+		StartCoroutine(MakeScreenShot(SCREENSHOT_FILE_NAME, () => Share(shareText, imagePath, AdsSettingsV2.Instance.AppMarketURL, Application.productName, chooserTitle)));
 	}
 
 	/// <summary>
@@ -31,40 +31,40 @@ public class NativeShare : MonoBehaviour
 	/// </summary>
 	public void Share(string shareText, string imagePath, string url, string subject = "", string chooserTitle = "Share")
 	{
-		AndroidJavaClass androidJavaClass = new AndroidJavaClass("android.content.Intent");
-		AndroidJavaObject androidJavaObject = new AndroidJavaObject("android.content.Intent");
-		androidJavaObject.Call<AndroidJavaObject>("setAction", new object[1]
+		AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
+		AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent");
+		intent.Call<AndroidJavaObject>("setAction", new object[1]
 		{
-			androidJavaClass.GetStatic<string>("ACTION_SEND")
+			intentClass.GetStatic<string>("ACTION_SEND")
 		});
-		AndroidJavaClass androidJavaClass2 = new AndroidJavaClass("android.net.Uri");
-		AndroidJavaObject value = androidJavaClass2.CallStatic<AndroidJavaObject>("parse", new object[1]
+		AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
+		AndroidJavaObject uri = uriClass.CallStatic<AndroidJavaObject>("parse", new object[1]
 		{
 			"file://" + imagePath
 		});
-		androidJavaObject.Call<AndroidJavaObject>("putExtra", new object[2]
+		intent.Call<AndroidJavaObject>("putExtra", new object[2]
 		{
-			androidJavaClass.GetStatic<string>("EXTRA_STREAM"),
-			value
+			intentClass.GetStatic<string>("EXTRA_STREAM"),
+			uri
 		});
-		androidJavaObject.Call<AndroidJavaObject>("setType", new object[1]
+		intent.Call<AndroidJavaObject>("setType", new object[1]
 		{
 			"image/png"
 		});
 		// The link goes on its own line after the message.
-		string value2 = shareText + "\n" + url;
-		androidJavaObject.Call<AndroidJavaObject>("putExtra", new object[2]
+		string text = shareText + "\n" + url;
+		intent.Call<AndroidJavaObject>("putExtra", new object[2]
 		{
-			androidJavaClass.GetStatic<string>("EXTRA_TEXT"),
-			value2
+			intentClass.GetStatic<string>("EXTRA_TEXT"),
+			text
 		});
-		AndroidJavaObject @static = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject androidJavaObject2 = androidJavaClass.CallStatic<AndroidJavaObject>("createChooser", new object[2]
+		AndroidJavaObject currentActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject chooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", new object[2]
 		{
-			androidJavaObject,
+			intent,
 			chooserTitle
 		});
-		@static.Call("startActivity", androidJavaObject2);
+		currentActivity.Call("startActivity", chooser);
 	}
 
 	public void Share()

@@ -100,12 +100,12 @@ public class PlayerMoney : MonoBehaviour
 	/// </summary>
 	public bool GetMoney(int value)
 	{
-		bool flag;
-		if (flag = TryToGetMoney(value))
+		bool paid = TryToGetMoney(value);
+		if (paid)
 		{
 			AddMoney(-value);
 		}
-		return flag;
+		return paid;
 	}
 
 	public void GetAll()

@@ -51,68 +51,68 @@ public class UnityAnalyticsManager : MonoBehaviour
         GlobalEvents.onChatMessageSent -= GlobalEvents_onChatMessageSent;
     }
 
-    void GlobalEvents_onCarMusic(MusicPlayer arg1, bool arg2)
+    void GlobalEvents_onCarMusic(MusicPlayer player, bool isPlaying)
     {
         // The player may sit below the car in the hierarchy, hence the parent search. A player
         // outside any car reports "-".
-        CarStateHolder holder = arg1.GetComponentInParent<CarStateHolder>();
+        CarStateHolder holder = player.GetComponentInParent<CarStateHolder>();
         Analytics.CustomEvent(AnalyticsEvent.CAR_MUSIC,
                               new AnalyticsParameterBuilder()
                               .Add("car", holder ? holder.state.id : "-")
-                              .Add("playing", arg2)
+                              .Add("playing", isPlaying)
                               .Build());
     }
 
     /// <summary>
     /// Here the holder is looked up on the same object as the controller, not on a parent.
     /// </summary>
-    void GlobalEvents_onCarHorn(RCC_CarControllerV3 arg)
+    void GlobalEvents_onCarHorn(RCC_CarControllerV3 car)
     {
-        CarStateHolder holder = arg.GetComponent<CarStateHolder>();
+        CarStateHolder holder = car.GetComponent<CarStateHolder>();
         Analytics.CustomEvent(AnalyticsEvent.CAR_HORN,
                               new AnalyticsParameterBuilder()
                               .Add("car", holder ? holder.state.id : "-")
                               .Build());
     }
 
-    void GlobalEvents_onChatMessageSent(string arg1, PhotonPlayerHolder arg2)
+    void GlobalEvents_onChatMessageSent(string message, PhotonPlayerHolder sender)
     {
         Analytics.CustomEvent(AnalyticsEvent.CHAT_MESSAGE_SENT,
                               new AnalyticsParameterBuilder()
-                              .Add("language", AnalyticsUtility.GetLanguageOfString(arg1))
-                              .Add("is owner", arg2.Player.isMasterClient.ToString())
+                              .Add("language", AnalyticsUtility.GetLanguageOfString(message))
+                              .Add("is owner", sender.Player.isMasterClient.ToString())
             .Build());
     }
 
-    void GlobalEvents_onWorldItemPickedUp(WorldPickupItem arg)
+    void GlobalEvents_onWorldItemPickedUp(WorldPickupItem item)
     {
         Analytics.CustomEvent(AnalyticsEvent.WORLD_ITEM_PICKED_UP,
                               new AnalyticsParameterBuilder()
-                              .Add("item", arg.GetType().Name)
+                              .Add("item", item.GetType().Name)
                               .Build());
     }
 
-    void GlobalEvents_onWatchedSppedUpDeliveryReward(CarState arg)
+    void GlobalEvents_onWatchedSppedUpDeliveryReward(CarState car)
     {
         Analytics.CustomEvent(AnalyticsEvent.SPEED_UP_DELIVERY_WATCHED,
                               new AnalyticsParameterBuilder()
-                              .Add("car", arg.id)
+                              .Add("car", car.id)
                               .Build());
     }
 
-    void GlobalEvents_onCarBought(CarState arg)
+    void GlobalEvents_onCarBought(CarState car)
     {
         Analytics.CustomEvent(AnalyticsEvent.CAR_BOUGHT,
                               new AnalyticsParameterBuilder()
-                              .Add("car", arg.id)
+                              .Add("car", car.id)
                               .Build());
     }
 
-    void GlobalEvents_onPlayerArrested(string arg)
+    void GlobalEvents_onPlayerArrested(string reason)
     {
         Analytics.CustomEvent(AnalyticsEvent.PLAYER_ARRESTED,
                               new AnalyticsParameterBuilder()
-                              .Add("reason", arg)
+                              .Add("reason", reason)
                               .Build());
     }
 
@@ -144,33 +144,33 @@ public class UnityAnalyticsManager : MonoBehaviour
         Analytics.CustomEvent(AnalyticsEvent.TRAFFIC_DESTROYED);
     }
 
-    void GlobalEvents_onMissionStart(Mission arg)
+    void GlobalEvents_onMissionStart(Mission mission)
     {
         Analytics.CustomEvent(AnalyticsEvent.MISSION_START,
                               new AnalyticsParameterBuilder()
-                              .Add("mission", arg.missionID)
+                              .Add("mission", mission.missionID)
                               .Build());
     }
 
-    void GlobalEvents_onMissionEnd(Mission arg1, bool arg2)
+    void GlobalEvents_onMissionEnd(Mission mission, bool success)
     {
         // Victim missions also report whether the stage had reached HELP_VICTIM when the mission
         // ended.
-        if (arg1 is VictimMission)
+        if (mission is VictimMission)
         {
             // Success and failure share the same parameters and differ only by event name.
-            Analytics.CustomEvent(arg2 ? AnalyticsEvent.MISSION_COMPLETE : AnalyticsEvent.MISSION_FAIL,
+            Analytics.CustomEvent(success ? AnalyticsEvent.MISSION_COMPLETE : AnalyticsEvent.MISSION_FAIL,
                                   new AnalyticsParameterBuilder()
-                                  .Add("mission", arg1.missionID)
-                                  .Add("victim_helped", (arg1 as VictimMission).stage == VictimMission.MissionState.HELP_VICTIM)
+                                  .Add("mission", mission.missionID)
+                                  .Add("victim_helped", (mission as VictimMission).stage == VictimMission.MissionState.HELP_VICTIM)
                                   .Build());
         }
 
         else
         {
-            Analytics.CustomEvent(arg2 ? AnalyticsEvent.MISSION_COMPLETE : AnalyticsEvent.MISSION_FAIL,
+            Analytics.CustomEvent(success ? AnalyticsEvent.MISSION_COMPLETE : AnalyticsEvent.MISSION_FAIL,
                                   new AnalyticsParameterBuilder()
-                                  .Add("mission", arg1.missionID)
+                                  .Add("mission", mission.missionID)
                                   .Build());
         }
     }
