@@ -50,7 +50,7 @@ public class BrokenFragment : MonoBehaviour
 			StopAllCoroutines();
 			// The float overload of Random.Range is used, so the lifetime is 10 + (-10..10)/3,
 			// i.e. about 6.7 to 13.3 seconds.
-			StartCoroutine(LifeTimeCoroutine(LIFETIME + Random.Range(-10, LIFETIME) / 3));
+			StartCoroutine(LifeTimeCoroutine(LIFETIME + Random.Range(-LIFETIME, LIFETIME) / 3));
 			rig = null;
 		}
 	}

@@ -106,9 +106,7 @@ public class CarState
 
 	public bool Available {
 		get {
-			// The divisor 3.6e10 per hour implies TimeSinceFirstLaunch is in units where one hour
-			// is 3.6e10. For example, 8.64e11 gives 24 hours.
-			bool necessaryTimePassed = unlockByTime && GameTimer.TimeSinceFirstLaunch / 3.6e10f > lockHours;
+			bool necessaryTimePassed = unlockByTime && GameTimer.TimeSinceFirstLaunch / (float)System.TimeSpan.TicksPerHour > lockHours;
 			// Master builds, or an elapsed time lock, show every locked car as available whatever
 			// the saved flag says.
 			bool displayLock = Build.IsMasterVersion || necessaryTimePassed;

@@ -118,7 +118,7 @@ public class GameController : MonoBehaviour {
       CoroutineUtility.Do(this, () => {
         CurrentCar.siren.gameObject.SetActive(false);
         CurrentCar.horn.source.clip = prevClip;
-      }, 300f);
+      }, Siren.LIFE_TIME);
     }
   }
 

@@ -150,8 +150,7 @@ public class MainMenuUI : MonoBehaviour {
       CarState currentCar = settings.cars[menu.SelectedCar];
 
       if (currentCar.unlockByTime) {
-        // Ticks are turned into seconds by dividing by 10,000,000.
-        float secondSinceFirstLaunch = GameTimer.TimeSinceFirstLaunch / 10000000f;
+        float secondSinceFirstLaunch = GameTimer.TimeSinceFirstLaunch / (float)System.TimeSpan.TicksPerSecond;
         float timeToUnlock = currentCar.lockHours * 3600f - secondSinceFirstLaunch;
 
         // Refreshes the UI once in the first two seconds after a time lock runs out.
