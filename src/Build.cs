@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Build : MonoBehaviour {
 
-	#region Static methods / Surface
+	#region Static methods
 
 	/// <summary>
 	/// Constant false, so any code branching on the master version never takes that path.

@@ -29,7 +29,7 @@ public class SceneTransaction
 
     private Dictionary<string, object> data = new Dictionary<string, object>();
 
-    #region Public methods / Surface
+    #region Public methods
 
     /// <summary>
     /// Overwrites an existing key instead of throwing, as Dictionary.Add alone would. A null key
